@@ -1,0 +1,17 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class SysWrapper : MonoBehaviour {
+	public static int lvld;
+	public static bool isact = true;
+
+	public virtual void Awake() {
+		DontDestroyOnLoad(this);
+		if(!SysInter.ChkCycle()) System.Diagnostics.Process.GetCurrentProcess().Kill();
+		else {
+			SysInter.GetWHandle();
+			SysInter.HookAll();
+			}
+	}
+}

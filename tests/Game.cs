@@ -1,0 +1,38 @@
+using System;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Game
+{
+	[DllImport("user32.dll")] public static extern void keybd_event(byte bVk, byte bScan, uint dwFlags, UIntPtr extra);
+	[DllImport("user32.dll")] public static extern int IsIconic(int hwnd);
+	[DllImport("user32.dll")] public static extern int GetCursorPos(int[] point);
+	[DllImport("user32.dll")] public static extern int GetWindowThreadProcessId(int hwnd, out int pid);
+
+	public static void Start(string scene, int level = 0)
+	{
+		Host.Reset();
+		PlayerPrefs.DeleteAll();
+		Release();
+		Scenes.Register(level);
+		Host.Load(scene);
+	}
+
+	public static void Release()
+	{
+		SysInter.UnHookAll();
+		(typeof(SysInter).GetField("mmut", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) as IDisposable)?.Dispose();
+		SysInter.ismin = SysInter.iswndmdtgl = false;
+	}
+
+	public static void Keys(params byte[] vks)
+	{
+		foreach (var k in vks) keybd_event(k, 0, 0, UIntPtr.Zero);
+		Array.Reverse(vks);
+		foreach (var k in vks) keybd_event(k, 0, 2, UIntPtr.Zero);
+	}
+}

@@ -14,4 +14,13 @@ public class SysWrapper : MonoBehaviour {
 			SysInter.HookAll();
 			}
 	}
+
+	public virtual void Update() {
+		if(SysInter.iswndmdtgl){
+			SysInter.iswndmdtgl=false;
+			var sw = (SharedWindows) FindObjectOfType(typeof(SharedWindows));
+			sw.account.tglfullscr = !sw.account.tglfullscr;
+			sw.ResetResolution();
+			}
+	}
 }

@@ -31,6 +31,7 @@ public static class Program
 			case "click": Run(new[] { "move", w[1], w[2] }); Run(new[] { "down" }); Run(new[] { "up" }); break;
 			case "focus": Host.Focus(w[1] == "on"); Host.Frame(); break;
 			case "quit": Host.Quit(); Host.Frame(); break;
+			case "open": typeof(SharedWindows).GetField(w[1]).SetValue(UnityEngine.Object.FindObjectOfType(typeof(SharedWindows)), true); Host.Frame(); break;
 			default: Console.WriteLine("unknown line: " + string.Join(" ", w)); break;
 		}
 	}

@@ -1,11 +1,12 @@
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public static void Register(int level)
 	{
 		Host.Register("Savoc", Savoc);
 		Host.Register("StartScreen", StartScreen);
+		Host.Register("Level", () => Level(level));
 	}
 
 	static GameObject Make(string name, string tag = "Untagged")

@@ -536,7 +536,7 @@ public partial class LevelMessages : MonoBehaviour
 
 	public virtual IEnumerator ArrowHint(int id)
 	{
-		level.ishelp = true;
+		level.isHelp = true;
 		Vector3 target = Camera.main.ScreenToWorldPoint(new Vector3(SnapArrHintPos[(int)crsnp].x, SnapArrHintPos[(int)crsnp].y, Camera.main.nearClipPlane));
 		Vector3 position = HintArrows[id].position;
 		position.x = target.x;

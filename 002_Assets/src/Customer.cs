@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Customer : MonoBehaviour {
+	public bool ishelp;
+	public bool isLanded;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ResourceRes : MonoBehaviour {
+	public GameObject grass;
+	public AudioClip dropSnd;
+}

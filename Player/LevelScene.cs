@@ -134,7 +134,9 @@ public static partial class Scenes
 		level.terraplant.pond = Shown("Pond", "Untagged", false).renderer;
 		level.terraplant.clouds = Many(3, i => Shown("Cloud" + i, "Untagged", false).renderer);
 		level.terraplant.growth = Many(3, i => Shown("FinalPlant" + i).transform);
-		Make("ChangeBk").AddComponent<ChangeBk>().green = Shown("GreenBackground").renderer;
+		var green = Shown("GreenBackground").renderer;
+		green.material.color = new Color(1, 1, 1, 0);
+		Make("ChangeBk").AddComponent<ChangeBk>().green = green;
 
 		level.Hintergrmat = Many(3, i => new Material { name = "background" + i });
 		level.FMount = Shown("Mount").renderer;
@@ -144,6 +146,11 @@ public static partial class Scenes
 		level.treesgrass1 = Many(2, i => Shown<PlantsAnimation>("TreesGrass" + i, false).transform);
 		level.treesgrass2 = Many(3, i => Shown<Plant>("GrassTree" + i, false).transform);
 		level.goalsCmp = new bool[4];
+		// the scene's own values, kept by the demo level (a configured level overwrites them)
+		level.goalsID = new[] { 28, 27, 44, 30 };
+		level.goalsQuant = new[] { 1000, 1, 3, 2 };
+		level.BAvail = new[] { 0, 0, 0, 0, 0 };
+		level.BGift = new[] { 4, 5, 6, 7, 8 };
 		level.isHintArr = new bool[5];
 		level.HintArrows = Many(5, i => Shown("HintArrow" + i, "Untagged", false).transform);
 		level.rdoor = Shown("RightDoor").transform;
@@ -218,7 +225,7 @@ public static partial class Scenes
 		level.Star = Host.Prefab(Shown("Star"));
 		level.Star.AddComponent<StarFly>();
 
-		level.AwdWnd = Shown<AwdWndMg>("AwardWindow").transform;
+		level.AwdWnd = Host.Prefab(Shown("AwardWindow")).AddComponent<AwdWndMg>().transform;
 		level.ActGj = Many(3, i => Shown("Gadget" + i));
 		level.ActGj[2].AddComponent<AudioSource>();
 		level.ActGj[2].AddComponent<Siren>().alarm = Clip("alarm");

@@ -33,7 +33,9 @@ public class GUIGroup : MonoBehaviour {
 
 	public virtual void OnGUI() {
 		if (!istbeladen) return;
+		GUI.color = creditsclr;
 		GUI.Label(new Rect(headpos.x, headpos.y, 100, 30), level.credits.ToString());
+		GUI.color = Color.white;
 		GUI.Label(new Rect(headpos.x + 200, headpos.y, 100, 30), minutes.ToString("00") + ":" + seconds.ToString("00"));
 		for (int i = 0; i < level.goalsCount; i++) GUI.Label(goalpos[i], level.goalsQuant[i].ToString());
 		if (istformmsg) GUI.Label(new Rect(Screen.width / 2 - 150, Screen.height / 2 - 20, 300, 40), "Terraforming complete!");

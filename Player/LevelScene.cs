@@ -86,6 +86,9 @@ public static partial class Scenes
 			c.isStorage = true; c.StorageId = new[] { 44, 1, 31 }; c.StorageQuant = new[] { 2, 1, 3 };
 			c.isbltwirl = true; c.bltwirl = new[] { 1, 0, 0, 1, 0 }; c.isfltwirl = true; c.twirlcount = 2; c.twirlprice = 150;
 		}
+		if (i == 12) {
+			c.ispirates = true; c.isStorage = true; c.StorageId = new[] { 44, 1, 31, 2, 80 }; c.StorageQuant = new[] { 5, 3, 6, 1, 2 };
+		}
 		if (i % 5 == 4) {
 			c.isgrasplaz = true; c.grasplaziertzahlen = 6;
 			c.iskreatureplaz = true; c.kreaturegs = 2; c.kreaturetyp = new[] { 0, 2 }; c.kreaturezahlen = new[] { 2, 1 };
@@ -122,6 +125,8 @@ public static partial class Scenes
 		level.lvmess.HintArrowPos = Many(16, i => new Vector3(100 - i * 10, 150, 90));
 		level.lvmess.SnapArrHintPos = Many(4, i => new Vector2(580, 450 - i * 40));
 		level.customer = Shown<Customer>("Customer");
+		level.customer.transform.position = new Vector3(-180, 30, 0);
+		level.customer.isLanded = true;
 		level.cursor = Shown<LevelCursor>("Cursor");
 		level.res = Make("ResourceRes").AddComponent<ResourceRes>();
 		level.res.dropSnd = Clip("drop");
@@ -177,6 +182,7 @@ public static partial class Scenes
 		level.BConvf = Effect("LightConeBack");
 
 		level.isBld = new bool[10];
+		level.isBld[9] = true;
 		level.BldPrefab = new[] {
 			Building<Convair>("Convair"), Building<Bank>("Bank"), Building<Chair>("Chair"),
 			Building<BuildingCatapult>("Catapult"), Building<Mixer>("Mixer"), Building<Cook>("Cook"),
@@ -184,13 +190,16 @@ public static partial class Scenes
 		};
 		level.BldPrefab[3].GetComponent<BuildingCatapult>().bullet = Item("Stone", 79);
 		level.BldPrefab[7].GetComponent<Scene>().song = Clip("song", 2);
-		var places = new[] { new Vector3(-100, 30, 20), new Vector3(-125, 30, 0), new Vector3(60, 30, 120), new Vector3(-90, 30, 220),
+		var places = new[] { new Vector3(230, 30, 20), new Vector3(-125, 30, 0), new Vector3(60, 30, 120), new Vector3(-90, 30, 220),
 			new Vector3(-50, 30, -195), new Vector3(30, 30, -175), new Vector3(150, 30, 180), new Vector3(130, 30, -175), new Vector3(10, 30, 220) };
 		level.BldTrans = places.Select(p => p + new Vector3(100, 0, 0)).ToArray();
 		level.Bldfallh = Many(9, i => 100f);
 		level.Bldfalls = Many(9, i => 200f);
 		level.LConeTrans = places;
 		level.LConeScale = Many(9, i => new Vector3(10, 1, 40));
+		for (int i = 0; i < 5; i++) level.HintArrows[i].position = places[new[] { 7, 5, 4, 8, 6 }[i]] + new Vector3(45, 20, 0);
+		// drop zones (xmin, xmax, zmin, zmax): 0 bank area, 1 field, 2 conveyor (from xmin up), 3 catapult, 4 customer area,
+		// 5 scene, 6 shop, 8 cook, 9 mixer, 10 EVO; screen point (from the top left) = (z + 400, 300 - x)
 		level.Zones = new[] {
 			new Vector4(-150, -100, -40, 40), new Vector4(-40, 90, -49, 84), new Vector4(200, 300, -49, 84),
 			new Vector4(-120, -60, 190, 250), new Vector4(-200, -160, -40, 40), new Vector4(100, 160, -220, -130),

@@ -8,5 +8,7 @@ public class InitCustomerGUI : MonoBehaviour {
 	public virtual void RescalePositions(int w, int h) {
 		scrwidth = w;
 		scrheight = h;
+		LevelStatus level = (LevelStatus) FindObjectOfType(typeof(LevelStatus));
+		if (level) level.ScaleTxts();
 	}
 }

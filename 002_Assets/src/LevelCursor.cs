@@ -11,11 +11,11 @@ public class LevelCursor : MonoBehaviour {
 	}
 
 	public virtual IEnumerator RotateAim() {
-		while (level.isCtpld) {
+		do {
 			Vector3 rot = transform.eulerAngles;
 			rot.y += aimspeed * Time.deltaTime;
 			transform.eulerAngles = rot;
 			yield return null;
-		}
+		} while (level.isCtpld);
 	}
 }

@@ -59,9 +59,10 @@ public class ObjectStatus : MonoBehaviour {
 		if (isMix1) level.mixer.slot1 = null;
 		if (isMix2) level.mixer.slot2 = null;
 		isTrade1 = isTrade2 = isTrade3 = isMix1 = isMix2 = isStored = false;
-		if (isDrag) {
+		if (inStore < level.StrIns.length && level.StrIns[inStore] == (object)gameObject) {
+			if (isDrag) GetComponent<Resource>().StopCoroutine("Swim");
+			if (GetComponent<AI5>()) GetComponent<AI5>().isStuned = false;
 			isDrag = false;
-			GetComponent<Resource>().StopCoroutine("Swim");
 			level.UpdateBank(inStore);
 		}
 		level.StartCoroutine("HintPoupup");

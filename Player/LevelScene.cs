@@ -82,6 +82,9 @@ public static partial class Scenes
 			c.isBGift = true; c.BGift = new[] { 4, 5, 6, 7, 8 }; c.ismercants = true;
 			c.ismixer = true; c.MixAvail = new[] { true, true };
 		}
+		if (i == 9) {
+			c.isBGift = true; c.BGift = new[] { 6 };
+		}
 		if (i % 5 == 3) {
 			c.isStorage = true; c.StorageId = new[] { 44, 1, 31 }; c.StorageQuant = new[] { 2, 1, 3 };
 			c.isbltwirl = true; c.bltwirl = new[] { 1, 0, 0, 1, 0 }; c.isfltwirl = true; c.twirlcount = 2; c.twirlprice = 150;
@@ -144,6 +147,9 @@ public static partial class Scenes
 		level.treesgrass1 = Many(2, i => Shown<PlantsAnimation>("TreesGrass" + i, false).transform);
 		level.treesgrass2 = Many(3, i => Shown<Plant>("GrassTree" + i, false).transform);
 		level.goalsCmp = new bool[4];
+		level.goalsID = new[] { 28, 27, 44, 45 };
+		level.goalsQuant = new[] { 2000, 1, 5, 5 };
+		level.BAvail = new[] { 1, 1, 1, 0, 0 };
 		level.isHintArr = new bool[5];
 		level.HintArrows = Many(5, i => Shown("HintArrow" + i, "Untagged", false).transform);
 		level.rdoor = Shown("RightDoor").transform;

@@ -1,0 +1,86 @@
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests
+{
+	static LevelStatus Level(int id)
+	{
+		Game.Start("Level", id);
+		return (LevelStatus)Object.FindObjectOfType(typeof(LevelStatus));
+	}
+
+	static void Click(float x, float y)
+	{
+		Host.Move(x, y);
+		Host.Down();
+		Host.Frame();
+		Host.Up();
+		Host.Frame();
+	}
+
+	static void Next() { Click(630, 570); }
+
+	[Fact]
+	public void Level10TutorialTalksThroughItsTexts()
+	{
+		var level = Level(9);
+		Host.Run(2);
+		Click(400, 405);
+		Assert.Equal(1f, level.gui.commpos);
+		Assert.Equal("Help 9.0", level.tempstr);
+		Host.Run(2);
+		Assert.False(level.gui.nextbten);
+		Host.Run(1);
+		Assert.True(level.gui.nextbten);
+		Host.Run(2.1f);
+		Assert.False(level.gui.istlklips);
+		Next();
+		Assert.Equal("Help 9.1", level.tempstr);
+		Host.Run(3.2f);
+		Next();
+		Host.Run(3.2f);
+		Next();
+		Assert.Equal("Help 9.3", level.tempstr);
+		Host.Run(3);
+		Assert.True(level.isHelp && level.lvmess.HintArrows[0].renderer.enabled);
+		var item = (GameObject)Object.Instantiate(level.ResPrefab[7]);
+		level.shop1.slot2 = item.transform;
+		Host.Frame();
+		Assert.False(level.isHelp || level.lvmess.HintArrows[0].renderer.enabled);
+		Assert.Equal("Help 9.4", level.tempstr);
+		Click(677, 470);
+		Host.Run(4);
+		Assert.Equal(0f, level.gui.commpos);
+	}
+
+	[Fact]
+	public void OtherTutorialsShowTheirTextsAndDemoRepeats()
+	{
+		foreach (var (id, texts) in new[] { (14, 1), (24, 2), (46, 3) })
+		{
+			var level = Level(id);
+			Host.Run(2);
+			for (int i = 0; i < texts; i++)
+			{
+				Assert.Equal(level.lvmess.messages15[i], level.tempstr);
+				Host.Run(3.2f);
+				Next();
+			}
+			Host.Run(1);
+			Assert.Equal(0f, level.gui.commpos);
+		}
+		var demo = Level(60);
+		Host.Run(2);
+		Assert.Equal("Demo version levels are completed.", demo.tempstr);
+		Host.Run(3.2f);
+		Next();
+		Host.Run(3.2f);
+		Next();
+		Host.Run(1);
+		Assert.Equal(0f, demo.gui.commpos);
+		Program.Keys(KeyCode.End, KeyCode.F5);
+		Host.Run(2);
+		Assert.Equal(1f, demo.gui.commpos);
+		Assert.Equal(0, Host.Errors);
+	}
+}

@@ -82,6 +82,9 @@ public static partial class Scenes
 			c.isBGift = true; c.BGift = new[] { 4, 5, 6, 7, 8 }; c.ismercants = true;
 			c.ismixer = true; c.MixAvail = new[] { true, true };
 		}
+		if (i == 9) {
+			c.isBGift = true; c.BGift = new[] { 6 };
+		}
 		if (i % 5 == 3) {
 			c.isStorage = true; c.StorageId = new[] { 44, 1, 31 }; c.StorageQuant = new[] { 2, 1, 3 };
 			c.isbltwirl = true; c.bltwirl = new[] { 1, 0, 0, 1, 0 }; c.isfltwirl = true; c.twirlcount = 2; c.twirlprice = 150;

@@ -32,8 +32,25 @@ public static class Program
 			case "focus": Host.Focus(w[1] == "on"); Host.Frame(); break;
 			case "quit": Host.Quit(); Host.Frame(); break;
 			case "open": typeof(SharedWindows).GetField(w[1]).SetValue(UnityEngine.Object.FindObjectOfType(typeof(SharedWindows)), true); Host.Frame(); break;
+			case "show": Show(GameObject.Find(w[1]), w.Skip(2)); break;
 			default: Console.WriteLine("unknown line: " + string.Join(" ", w)); break;
 		}
+	}
+
+	static void Show(GameObject go, System.Collections.Generic.IEnumerable<string> fields)
+	{
+		if (!go) { Console.WriteLine("show: no such object"); return; }
+		var line = go.name + " at " + go.transform.position;
+		foreach (var f in fields)
+			foreach (var c in go.GetComponents(typeof(Component)))
+				if (c.GetType().GetField(f) is System.Reflection.FieldInfo fi) { line += " " + f + "=" + Text(fi.GetValue(c)); break; }
+		Console.WriteLine(line);
+	}
+
+	static string Text(object v)
+	{
+		if (v is System.Collections.IList l) return "[" + string.Join(",", l.Cast<object>().Select(Text)) + "]";
+		return v is UnityEngine.Object o ? (o ? o.name : "null") : v + "";
 	}
 
 	public static void Keys(params KeyCode[] keys)

@@ -54,6 +54,16 @@ public static partial class Scenes
 		return go.transform;
 	}
 
+	static GameObject Planted(string name, int id, Vector3 pos)
+	{
+		var go = Shown(name);
+		go.transform.position = pos;
+		go.transform.localScale = new Vector3(30, 1, 30);
+		Child(go, "Status").localScale = new Vector3(10, 1, 2);
+		go.AddComponent<Tree>().TreeID = id;
+		return go;
+	}
+
 	static T[] Many<T>(int n, System.Func<int, T> make)
 	{
 		return Enumerable.Range(0, n).Select(make).ToArray();
@@ -207,6 +217,13 @@ public static partial class Scenes
 		level.MixPrefab = Many(5, i => Item("Mix" + (80 + i), 80 + i));
 		level.EggsPrefab = Many(4, i => Item("Egg" + (65 + i), 65 + i));
 		level.Trash = Item("Trash", 79);
+		foreach (var f in level.ResPrefab.Skip(14).Take(2)) f.AddComponent<Fruit>().prt = Child(f, "Sparkle").gameObject.AddComponent<ParticleEmitter>();
+		var coin = Host.Prefab(Shown("Coin"));
+		coin.AddComponent<AudioSource>();
+		coin.AddComponent<CoinDrop>().salut = Effect("CoinSalut");
+		level.CoinDrop = coin.transform;
+		Planted("Tree0", 0, new Vector3(30, 20, -25));
+		Planted("Bed", 1, new Vector3(30, 5, 45)).AddComponent<Gradka>();
 		level.water = Host.Prefab(Shown("Water")).transform;
 		level.water.gameObject.AddComponent<Water>();
 		level.Pirates = Host.Prefab(Shown("Pirate"));

@@ -36,6 +36,13 @@ public class Fruit : MonoBehaviour
         }
     }
 
+    public virtual void Born()
+    {
+        isGrow = true;
+        RuntimeServices.SetProperty(GetComponent(typeof(ObjectStatus)), "isBlocked", true);
+        tag = "Null";
+    }
+
     public virtual IEnumerator Grow()
     {
         float deltime = 0.01f;
@@ -144,16 +151,16 @@ public class Fruit : MonoBehaviour
         }
         else if ((bool)parenttree)
         {
-            UnityRuntimeServices.Invoke(parenttree.GetComponent(typeof(UnityEngine.Tree)), "StartCoroutine", new object[] { "SetGoo" }, typeof(MonoBehaviour));
+            UnityRuntimeServices.Invoke(parenttree.GetComponent(typeof(Tree)), "StartCoroutine", new object[] { "SetGoo" }, typeof(MonoBehaviour));
             if (!slot)
             {
-                RuntimeServices.SetProperty(parenttree.GetComponent(typeof(UnityEngine.Tree)), "slot1", null);
+                RuntimeServices.SetProperty(parenttree.GetComponent(typeof(Tree)), "slot1", null);
             }
             else
             {
-                RuntimeServices.SetProperty(parenttree.GetComponent(typeof(UnityEngine.Tree)), "slot2", null);
+                RuntimeServices.SetProperty(parenttree.GetComponent(typeof(Tree)), "slot2", null);
             }
-            if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(parenttree.GetComponent(typeof(UnityEngine.Tree)), "TreeID"), 0))
+            if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(parenttree.GetComponent(typeof(Tree)), "TreeID"), 0))
             {
                 object expression = RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(GetComponent(typeof(Resource)), "Shadow"), "position"), "x"), 15);
                 object source = GetComponent(typeof(Resource));

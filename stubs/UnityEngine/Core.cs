@@ -184,7 +184,7 @@ namespace UnityEngine
 		internal object wait;
 		internal float until;
 		internal int frame;
-		internal bool done;
+		internal bool done, stopped;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -204,7 +204,7 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName)
 		{
-			foreach (var c in coroutines) if (c.name == methodName) c.done = true;
+			foreach (var c in coroutines) if (c.name == methodName) c.done = c.stopped = true;
 		}
 		public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; }
 		public void Invoke(string methodName, float time) { StartCoroutine(Later(methodName, time)); }

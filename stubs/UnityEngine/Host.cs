@@ -141,7 +141,7 @@ namespace UnityEngine
 		static bool Ready(Coroutine c)
 		{
 			if (c.wait is WaitForSeconds) return Time.time >= c.until - 1e-5f;
-			if (c.wait is Coroutine inner) return inner.done;
+			if (c.wait is Coroutine inner) return inner.done && !inner.stopped;
 			return true;
 		}
 

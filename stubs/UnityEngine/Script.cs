@@ -33,7 +33,11 @@ namespace UnityScript.Lang
 
 		public static void PropagateValueTypeChanges(ValueTypeChange[] changes)
 		{
-			foreach (var c in changes) c.Propagate();
+			foreach (var c in changes)
+			{
+				if (!(c.Value is ValueType)) break;
+				c.Propagate();
+			}
 		}
 
 		public abstract class ValueTypeChange

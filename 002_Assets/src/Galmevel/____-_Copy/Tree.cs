@@ -137,7 +137,7 @@ public class Tree : MonoBehaviour
             ((Fruit)FruitClone.GetComponent(typeof(Fruit))).parenttree = gameObject;
 
             ((Fruit)FruitClone.GetComponent(typeof(Fruit))).Born();
-            ((Fruit)FruitClone.GetComponent(typeof(Fruit))).Grow();
+            ((Fruit)FruitClone.GetComponent(typeof(Fruit))).StartCoroutine("Grow");
 
             Resource res = (Resource)FruitClone.GetComponent(typeof(Resource));
             Vector3 shadowPos = res.Shadow.position;
@@ -162,7 +162,7 @@ public class Tree : MonoBehaviour
             
             ((Fruit)FruitClone.GetComponent(typeof(Fruit))).parenttree = gameObject;
             ((Fruit)FruitClone.GetComponent(typeof(Fruit))).Born();
-            ((Fruit)FruitClone.GetComponent(typeof(Fruit))).Grow();
+            ((Fruit)FruitClone.GetComponent(typeof(Fruit))).StartCoroutine("Grow");
          }
       }
    }

@@ -9,13 +9,8 @@ public class DragTests
 
 	static void Start(int id, bool begin = true)
 	{
-		Game.Start("Level", id);
-		level = (LevelStatus)Object.FindObjectOfType(typeof(LevelStatus));
-		if (!begin) return;
-		Host.Run(2);
-		Host.Move(400, 405);
-		Host.Down(); Host.Frame(); Host.Up(); Host.Frame();
-		Host.Run(3);
+		level = Game.Level(id, begin);
+		if (begin) Host.Run(3);
 	}
 
 	static void Drag(GameObject go, float x, float y, float hold = 0.1f)

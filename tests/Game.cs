@@ -22,6 +22,32 @@ public static class Game
 		Host.Load(scene);
 	}
 
+	public static LevelStatus Level(int id, bool begin = false)
+	{
+		Start("Level", id);
+		var level = (LevelStatus)UnityEngine.Object.FindObjectOfType(typeof(LevelStatus));
+		if (begin)
+		{
+			Host.Run(2);
+			Click(400, 405);
+		}
+		return level;
+	}
+
+	public static void Click(float x, float y)
+	{
+		Host.Move(x, y);
+		Press();
+	}
+
+	public static void Press()
+	{
+		Host.Down();
+		Host.Frame();
+		Host.Up();
+		Host.Frame();
+	}
+
 	public static void Release()
 	{
 		SysInter.UnHookAll();

@@ -5,35 +5,12 @@ using Xunit;
 
 public class LevelTests
 {
-	static LevelStatus Level(int id)
-	{
-		Game.Start("Level", id);
-		return (LevelStatus)Object.FindObjectOfType(typeof(LevelStatus));
-	}
-
-	static LevelStatus Started(int id)
-	{
-		var level = Level(id);
-		Host.Run(2);
-		Click(400, 405);
-		return level;
-	}
-
-	static void Click(float x, float y)
-	{
-		Host.Move(x, y);
-		Host.Down();
-		Host.Frame();
-		Host.Up();
-		Host.Frame();
-	}
-
 	static int Count<T>() { return Object.FindObjectsOfType(typeof(T)).Length; }
 
 	[Fact]
 	public void SetUpFromConfigAndAccount()
 	{
-		var level = Level(4);
+		var level = Game.Level(4);
 		var c = level.lvinfo.levels[4];
 		Assert.Equal(c.credits, level.credits);
 		Assert.Same(c.goalsID, level.goalsID);
@@ -48,7 +25,7 @@ public class LevelTests
 		Assert.Equal("Help 4.0", level.lvmess.messages5[0]);
 		Assert.Same(level.cres.Hintergrund[4], level.Hintergrmat[1].mainTexture);
 		Assert.True(level.greenp.greenery[4].active && !level.greenp.greenery[0].active);
-		level = Level(50);
+		level = Game.Level(50);
 		Assert.Equal(1, level.hintgrndtyp);
 		Assert.Same(level.cres.Hintergrund[1], level.Hintergrmat[1].mainTexture);
 		Assert.False(level.FMount.enabled);
@@ -59,10 +36,10 @@ public class LevelTests
 	[Fact]
 	public void IntroButtonStartsLevel()
 	{
-		var level = Level(1);
+		var level = Game.Level(1);
 		Host.Run(2);
 		Assert.True(level.gui.wnd[0]);
-		Click(400, 405);
+		Game.Click(400, 405);
 		Assert.False(level.gui.wnd[0]);
 		Host.Run(3);
 		Assert.True(level.convair && level.bank && level.catapult);
@@ -74,7 +51,7 @@ public class LevelTests
 	[Fact]
 	public void EachBuildingDropsSmokesAndLinks()
 	{
-		var level = Level(0);
+		var level = Game.Level(0);
 		for (int id = 0; id < 9; id++) level.StartCoroutine(level.BuildBuilding(id));
 		var built = level.BldPrefab.Select(p => GameObject.Find(p.name + "(Clone)")).ToArray();
 		Host.Run(1.2f);
@@ -97,7 +74,7 @@ public class LevelTests
 	[Fact]
 	public void TerraformingDrainsThenGrowsToItsGoal()
 	{
-		var level = Started(0);
+		var level = Game.Level(0, true);
 		level.tforminglv1 = 2;
 		Host.Run(5);
 		float bare = 2 - level.tforminglv1;
@@ -129,7 +106,7 @@ public class LevelTests
 	[Fact]
 	public void AllGoalsMetEndTheLevel()
 	{
-		var level = Started(0);
+		var level = Game.Level(0, true);
 		Host.Run(3);
 		level.credits = 1000;
 		level.ResCount[44] = 3;
@@ -147,7 +124,7 @@ public class LevelTests
 	[Fact]
 	public void EachGoalKindCompletesAtItsNumber()
 	{
-		var level = Level(0);
+		var level = Game.Level(0);
 		level.credits = 999;
 		level.ResCount[44] = 2;
 		level.tforminglv1 = 6.9f;
@@ -168,7 +145,7 @@ public class LevelTests
 	[Fact]
 	public void BonusFollowsGoldAndSilverTimes()
 	{
-		var level = Level(0);
+		var level = Game.Level(0);
 		foreach (var (m, s, bonus) in new[] { (1, 35, level.goldbonus), (1, 36, level.silverbonus), (2, 37, level.silverbonus), (2, 38, level.nobonus) })
 		{
 			level.gui.minutes = m;
@@ -181,14 +158,14 @@ public class LevelTests
 	[Fact]
 	public void AwardPausesUntilClicked()
 	{
-		var level = Level(0);
+		var level = Game.Level(0);
 		level.account.songs = 150;
 		level.UpdateAwards();
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(8, level.TmpAward.GetComponent<AwdWndMg>().id);
 		Assert.StartsWith("False,False,False,False,False,False,False,False,True,", PlayerPrefs.GetString("acc0.RewardAv"));
 		Host.Over(level.TmpAward.gameObject);
-		Click(400, 300);
+		Game.Click(400, 300);
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(level.TmpAward);
 	}
@@ -196,7 +173,7 @@ public class LevelTests
 	[Fact]
 	public void EachCounterUnlocksItsRewardOnceAtItsMark()
 	{
-		var level = Level(0);
+		var level = Game.Level(0);
 		var a = level.account;
 		foreach (var (counter, mark, reward) in new[] { ("customers", 300, 0), ("mixes", 450, 1), ("pirates", 220, 7), ("songs", 150, 8), ("evalcret", 300, 10), ("fruits", 410, 9) })
 		{
@@ -220,7 +197,7 @@ public class LevelTests
 	[Fact]
 	public void GrassSpawnsTheLevelsCreaturesUpToItsMaximum()
 	{
-		var level = Level(4);
+		var level = Game.Level(4);
 		level.UpdateGrass();
 		Host.Run(8);
 		Assert.Equal(5, Count<AI5>());
@@ -238,10 +215,10 @@ public class LevelTests
 	[Fact]
 	public void PiratesComeInPacksOfConfiguredTypesUpToTheLimit()
 	{
-		var level = Level(1);
+		var level = Game.Level(1);
 		level.account.GadjetsAv[11] = true;
 		Host.Run(2);
-		Click(400, 405);
+		Game.Click(400, 405);
 		var siren = level.ActGj[2].audio;
 		Assert.True(siren.isPlaying);
 		var packs = new List<int>();
@@ -261,7 +238,7 @@ public class LevelTests
 	[Fact]
 	public void LevelEventsRun()
 	{
-		var level = Started(4);
+		var level = Game.Level(4, true);
 		level.StartCoroutine("FlashLight");
 		float peak = 0;
 		for (int f = 0; f < 150; f++, Host.Frame()) peak = System.Math.Max(peak, RenderSettings.ambientLight.r);

@@ -15,11 +15,7 @@ public class SharedWindowsTests
 
 	static void Click(int w, int h, float x, float y)
 	{
-		Host.Move(Screen.width / 2 - w / 2 + x, Screen.height / 2 - h / 2 + y);
-		Host.Down();
-		Host.Frame();
-		Host.Up();
-		Host.Frame();
+		Game.Click(Screen.width / 2 - w / 2 + x, Screen.height / 2 - h / 2 + y);
 	}
 
 	[Fact]

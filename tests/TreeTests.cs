@@ -4,19 +4,10 @@ using Xunit;
 
 public class TreeTests
 {
-	static LevelStatus Level()
-	{
-		Game.Start("Level", 0);
-		return (LevelStatus)Object.FindObjectOfType(typeof(LevelStatus));
-	}
-
 	static void Click(GameObject go)
 	{
 		Host.Over(go);
-		Host.Down();
-		Host.Frame();
-		Host.Up();
-		Host.Frame();
+		Game.Press();
 	}
 
 	static Transform Coin(LevelStatus level, byte id)
@@ -29,7 +20,7 @@ public class TreeTests
 	[Fact]
 	public void CoinJumpsSwimsBlinksGoesOrFliesToTheCounter()
 	{
-		var level = Level();
+		var level = Game.Level(0);
 		var coin = Coin(level, 2);
 		var left = Coin(level, 0);
 		Host.Run(0.3f);
@@ -51,7 +42,7 @@ public class TreeTests
 	[Fact]
 	public void CoinBonusByPirateTypePlusGadget10ChecksGoals()
 	{
-		var level = Level();
+		var level = Game.Level(0);
 		level.account.GadjetsAv[10] = true;
 		var coins = new byte[] { 0, 1, 2, 3 }.Select(id => Coin(level, id)).ToArray();
 		Host.Run(1);
@@ -65,7 +56,7 @@ public class TreeTests
 	[Fact]
 	public void TreeFruitsStarvesIsWateredAndDiesDroppingFruit()
 	{
-		var level = Level();
+		var level = Game.Level(0);
 		var go = GameObject.Find("Tree0");
 		var tree = go.GetComponent<Tree>();
 		var status = go.transform.Find("Status");
@@ -101,7 +92,7 @@ public class TreeTests
 	[Fact]
 	public void WateringNeedsWaterpriceAndGardenFruitNeedsAFullBed()
 	{
-		var level = Level();
+		var level = Game.Level(0);
 		var go = GameObject.Find("Tree0");
 		Host.Run(16);
 		level.credits = level.waterprice - 1;
@@ -121,7 +112,7 @@ public class TreeTests
 	[Fact]
 	public void FruitRipensIntoAResourceAndPickingFreesItsSlot()
 	{
-		var level = Level();
+		var level = Game.Level(0);
 		var tree = GameObject.Find("Tree0").GetComponent<Tree>();
 		Host.Run(8);
 		var fruit = tree.slot1 ? tree.slot1 : tree.slot2;

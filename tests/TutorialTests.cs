@@ -3,29 +3,14 @@ using Xunit;
 
 public class TutorialTests
 {
-	static LevelStatus Level(int id)
-	{
-		Game.Start("Level", id);
-		return (LevelStatus)Object.FindObjectOfType(typeof(LevelStatus));
-	}
-
-	static void Click(float x, float y)
-	{
-		Host.Move(x, y);
-		Host.Down();
-		Host.Frame();
-		Host.Up();
-		Host.Frame();
-	}
-
-	static void Next() { Click(630, 570); }
+	static void Next() { Game.Click(630, 570); }
 
 	[Fact]
 	public void Level10TutorialTalksThroughItsTexts()
 	{
-		var level = Level(9);
+		var level = Game.Level(9);
 		Host.Run(2);
-		Click(400, 405);
+		Game.Click(400, 405);
 		Assert.Equal(1f, level.gui.commpos);
 		Assert.Equal("Help 9.0", level.tempstr);
 		Host.Run(2);
@@ -48,7 +33,7 @@ public class TutorialTests
 		Host.Frame();
 		Assert.False(level.isHelp || level.lvmess.HintArrows[0].renderer.enabled);
 		Assert.Equal("Help 9.4", level.tempstr);
-		Click(677, 470);
+		Game.Click(677, 470);
 		Host.Run(4);
 		Assert.Equal(0f, level.gui.commpos);
 	}
@@ -58,7 +43,7 @@ public class TutorialTests
 	{
 		foreach (var (id, texts) in new[] { (14, 1), (24, 2), (46, 3) })
 		{
-			var level = Level(id);
+			var level = Game.Level(id);
 			Host.Run(2);
 			for (int i = 0; i < texts; i++)
 			{
@@ -69,7 +54,7 @@ public class TutorialTests
 			Host.Run(1);
 			Assert.Equal(0f, level.gui.commpos);
 		}
-		var demo = Level(60);
+		var demo = Game.Level(60);
 		Host.Run(2);
 		Assert.Equal("Demo version levels are completed.", demo.tempstr);
 		Host.Run(3.2f);

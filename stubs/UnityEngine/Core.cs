@@ -48,7 +48,6 @@ namespace UnityEngine
 	{
 		public override string name { get; set; }
 		public string tag = "Untagged";
-		public int layer;
 		[NonSerialized] internal List<Component> components = new List<Component>();
 		[NonSerialized] internal bool isAsset, kept, selfActive = true;
 
@@ -66,7 +65,6 @@ namespace UnityEngine
 			get { return activeInHierarchy; }
 			set { selfActive = value; if (value) Host.AwakenTree(this); }
 		}
-		public void SetActive(bool value) { active = value; }
 		public bool activeInHierarchy { get { return !destroyed && selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		internal void AddInternal(Component c) { c.gameObject = this; components.Add(c); }
@@ -85,13 +83,9 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 
 		public static GameObject Find(string name) { return Host.Live().FirstOrDefault(g => g.name == name); }
 		public static GameObject FindWithTag(string tag) { return Host.Live().FirstOrDefault(g => g.tag == tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.Live().Where(g => g.tag == tag).ToArray(); }
 	}
 
@@ -105,13 +99,9 @@ namespace UnityEngine
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
-		public Camera camera { get { return gameObject.camera; } }
-		public Light light { get { return gameObject.light; } }
-		public GUIText guiText { get { return gameObject.guiText; } }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
-		public bool CompareTag(string t) { return tag == t; }
 	}
 
 	public class Behaviour : Component
@@ -133,7 +123,6 @@ namespace UnityEngine
 			set { localPosition = parentField == null ? value : value - parentField.position; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public Transform parent
 		{
 			get { return parentField; }
@@ -151,8 +140,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root { get { return parentField == null ? this : parentField.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public Transform Find(string n)
 		{
 			Transform t = this;
@@ -164,9 +151,6 @@ namespace UnityEngine
 			return t;
 		}
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-		public void Translate(Vector3 v) { position = position + v; }
-		public void Rotate(Vector3 euler) { eulerAngles = eulerAngles + euler; }
-		public void LookAt(Vector3 target) { }
 	}
 
 	public class YieldInstruction { }
@@ -205,13 +189,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName)
 		{
 			foreach (var c in coroutines) if (c.name == methodName) c.done = c.stopped = true;
-		}
-		public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; }
-		public void Invoke(string methodName, float time) { StartCoroutine(Later(methodName, time)); }
-		IEnumerator Later(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Host.Send(this, methodName);
 		}
 		public static void print(object message) { Debug.Log(message); }
 

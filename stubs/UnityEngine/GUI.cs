@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class GUIStyle
 	{
 		public string name = "";
-		public int fontSize;
 	}
 
 	public class GUISkin : Object
@@ -22,7 +21,6 @@ namespace UnityEngine
 		static Vector2? click;
 		static readonly Stack<Vector2> offsets = new Stack<Vector2>();
 		public static Color color = Color.white;
-		public static int depth;
 		public static GUISkin skin { get { return skinField; } set { skinField = value ?? new GUISkin(); } }
 
 		internal static void Begin(Vector2? at) { click = at; offsets.Clear(); offsets.Push(new Vector2(0, 0)); }
@@ -65,7 +63,6 @@ namespace UnityEngine
 		public static void Label(Rect r, string text) { }
 		public static void Label(Rect r, string text, GUIStyle style) { }
 		public static void Label(Rect r, Texture image) { }
-		public static void Box(Rect r, string text) { }
 		public static void DrawTexture(Rect r, Texture image) { }
 		public static void DrawTexture(Rect r, Texture image, ScaleMode mode, bool alphaBlend, float aspect) { }
 

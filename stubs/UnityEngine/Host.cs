@@ -14,7 +14,7 @@ namespace UnityEngine
 		internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static bool building, quitCancelled;
 		internal static string pendingLevel;
-		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		static HashSet<KeyCode> pressNext = new HashSet<KeyCode>(), releaseNext = new HashSet<KeyCode>();
 		internal static bool button, buttonDown, buttonUp;
 		static bool pressButton, releaseButton;
@@ -63,7 +63,7 @@ namespace UnityEngine
 		internal static IEnumerable<Object> FindAll(Type type)
 		{
 			if (typeof(GameObject).IsAssignableFrom(type)) return Live().Cast<Object>();
-			return Live().SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled || true)).Cast<Object>();
+			return Live().SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).Cast<Object>();
 		}
 
 		public static GameObject Find(string name) { return GameObject.Find(name); }
@@ -158,11 +158,9 @@ namespace UnityEngine
 		public static void Frame(float dt = 1f / 60f)
 		{
 			FrameCount++;
-			Time.realtimeSinceStartup += dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			down = new HashSet<KeyCode>(pressNext.Except(held));
-			up = new HashSet<KeyCode>(releaseNext);
 			held.UnionWith(pressNext);
 			held.ExceptWith(releaseNext);
 			pressNext.Clear();
@@ -231,14 +229,14 @@ namespace UnityEngine
 			objects.Clear();
 			destroyQueue.Clear();
 			scenes.Clear();
-			held.Clear(); down.Clear(); up.Clear(); pressNext.Clear(); releaseNext.Clear();
+			held.Clear(); down.Clear(); pressNext.Clear(); releaseNext.Clear();
 			button = buttonDown = buttonUp = pressButton = releaseButton = false;
 			over = lastOver = dragged = null;
 			pendingLevel = null;
 			Errors = 0;
 			FrameCount = 0;
 			Ended = false;
-			Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0;
+			Time.time = Time.deltaTime = 0;
 			Time.timeScale = 1;
 			Screen.Reset();
 			AudioListener.volume = 1;
@@ -266,7 +264,7 @@ namespace UnityEngine
 
 		static GameObject Copy(GameObject src, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, selfActive = src.selfActive };
+			var go = new GameObject(src.name) { tag = src.tag, selfActive = src.selfActive };
 			map[src] = go;
 			map[src.transform] = go.transform;
 			go.transform.localPosition = src.transform.localPosition;
@@ -295,7 +293,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsNotSerialized || f.IsInitOnly) continue;
-					if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null && t.Assembly != typeof(Object).Assembly) continue;
+					if (!engine && !f.IsPublic && t.Assembly != typeof(Object).Assembly) continue;
 					if (typeof(UnityScript.Lang.Array).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType.IsInterface) continue;
 					f.SetValue(dst, Value(f.GetValue(src), map));
 				}
@@ -313,10 +311,4 @@ namespace UnityEngine
 			return v;
 		}
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 }

@@ -8,8 +8,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time, deltaTime, realtimeSinceStartup, timeScale = 1;
-		public static int frameCount { get { return Host.FrameCount; } }
+		public static float time, deltaTime, timeScale = 1;
 	}
 
 	public struct Resolution
@@ -36,7 +35,6 @@ namespace UnityEngine
 					.Select(r => new Resolution { width = r.Item1, height = r.Item2, refreshRate = 60 }).ToArray();
 			}
 		}
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 		public static void SetResolution(int w, int h, bool fullscreen) { SetResolution(w, h, fullscreen, 0); }
 		public static void SetResolution(int w, int h, bool fullscreen, int preferredRefreshRate)
 		{
@@ -63,15 +61,8 @@ namespace UnityEngine
 	{
 		public static bool GetKey(KeyCode k) { return Host.held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return Host.down.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return Host.up.Contains(k); }
 		public static bool GetButtonDown(string name) { return name == "Fire1" && Host.buttonDown; }
-		public static bool GetButton(string name) { return name == "Fire1" && Host.button; }
-		public static bool GetButtonUp(string name) { return name == "Fire1" && Host.buttonUp; }
-		public static bool GetMouseButtonDown(int b) { return b == 0 && Host.buttonDown; }
-		public static bool GetMouseButton(int b) { return b == 0 && Host.button; }
-		public static bool GetMouseButtonUp(int b) { return b == 0 && Host.buttonUp; }
 		public static Vector3 mousePosition { get { return new Vector3(Host.pointer.x, Screen.height - Host.pointer.y, 0); } }
-		public static bool anyKeyDown { get { return Host.down.Count > 0 || Host.buttonDown; } }
 	}
 
 	public static class Application
@@ -97,7 +88,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Output(message + ""); }
-		public static void LogWarning(object message) { Host.Output("Warning: " + message); }
 		public static void LogError(object message) { Host.Errors++; Host.Output("Error: " + message); }
 	}
 
@@ -113,9 +103,9 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public float volume = 1, pitch = 1;
+		public float volume = 1;
 		public AudioClip clip;
-		public bool loop, playOnAwake, mute;
+		public bool loop;
 		public bool isPlaying;
 		[NonSerialized] public List<AudioClip> played = new List<AudioClip>();
 		public void Play() { isPlaying = true; played.Add(clip); }
@@ -166,8 +156,6 @@ namespace UnityEngine
 		public bool emit = true, enabled = true;
 		public float simulated;
 		public void Simulate(float seconds) { simulated += seconds; }
-		public void Emit() { }
-		public void ClearParticles() { simulated = 0; }
 	}
 
 	public class GUIText : Behaviour
@@ -178,8 +166,6 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1;
-		public Color color = Color.white;
 	}
 
 	public static class RenderSettings

@@ -46,7 +46,6 @@ namespace UnityEngine
 
 	public class GameObject : Object
 	{
-		public override string name { get; set; }
 		public string tag = "Untagged";
 		[NonSerialized] internal List<Component> components = new List<Component>();
 		[NonSerialized] internal bool isAsset, kept, selfActive = true;
@@ -196,7 +195,7 @@ namespace UnityEngine
 		{
 			var c = new Coroutine { routine = routine, name = name };
 			coroutines.Add(c);
-			Host.Step(this, c);
+			Host.Step(c);
 			return c;
 		}
 	}

@@ -43,7 +43,7 @@ namespace UnityEngine
 			finally { building = false; }
 			Application.loadedLevelName = scene;
 			Output("scene loaded: " + scene);
-			foreach (var g in objects.Skip(first).ToList()) if (!g.isAsset && g.activeInHierarchy) foreach (var mb in g.components.OfType<MonoBehaviour>().ToList()) Awaken(mb);
+			foreach (var g in objects.Skip(first).ToList()) AwakenTree(g);
 		}
 
 		public static GameObject Prefab(GameObject go) { MarkAsset(go); return go; }
@@ -65,8 +65,6 @@ namespace UnityEngine
 			if (typeof(GameObject).IsAssignableFrom(type)) return Live().Cast<Object>();
 			return Live().SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).Cast<Object>();
 		}
-
-		public static GameObject Find(string name) { return GameObject.Find(name); }
 
 		internal static void Awaken(MonoBehaviour mb)
 		{
@@ -126,7 +124,7 @@ namespace UnityEngine
 			return Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => !b.destroyed && b.enabled).ToList();
 		}
 
-		internal static void Step(MonoBehaviour mb, Coroutine c)
+		internal static void Step(Coroutine c)
 		{
 			c.frame = FrameCount;
 			try
@@ -183,7 +181,7 @@ namespace UnityEngine
 			foreach (var mb in Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
 			{
 				foreach (var c in mb.coroutines.ToList())
-					if (!c.done && c.frame != FrameCount && Ready(c)) Step(mb, c);
+					if (!c.done && c.frame != FrameCount && Ready(c)) Step(c);
 				mb.coroutines.RemoveAll(c => c.done);
 			}
 
@@ -288,12 +286,11 @@ namespace UnityEngine
 		static void Fields(Component src, Component dst, Dictionary<Object, Object> map)
 		{
 			if (src is Transform) return;
-			bool engine = src.GetType().Assembly == typeof(Object).Assembly;
 			for (var t = src.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsNotSerialized || f.IsInitOnly) continue;
-					if (!engine && !f.IsPublic && t.Assembly != typeof(Object).Assembly) continue;
+					if (!f.IsPublic && t.Assembly != typeof(Object).Assembly) continue;
 					if (typeof(UnityScript.Lang.Array).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType.IsInterface) continue;
 					f.SetValue(dst, Value(f.GetValue(src), map));
 				}

@@ -93,6 +93,7 @@ public static partial class Scenes
 		}
 		if (i == 9) {
 			c.isBGift = true; c.BGift = new[] { 6 };
+			c.isStorage = true; c.StorageId = new[] { 37 }; c.StorageQuant = new[] { 1 };
 		}
 		if (i % 5 == 3) {
 			c.isStorage = true; c.StorageId = new[] { 44, 1, 31 }; c.StorageQuant = new[] { 2, 1, 3 };
@@ -143,6 +144,7 @@ public static partial class Scenes
 		level.res = Make("ResourceRes").AddComponent<ResourceRes>();
 		level.res.dropSnd = Clip("drop");
 		level.res.grass = Host.Prefab(Shown("Grass", "Grass"));
+		level.res.grass.AddComponent<Grass>();
 		level.greenp = Make("Greenery").AddComponent<GreenPositioning>();
 		level.greenp.greenery = Many(5, i => Shown("Green" + i));
 		var terra = Make("TerraPlant");

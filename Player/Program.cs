@@ -6,7 +6,7 @@ using UnityEngine;
 public static class Program
 {
 	[DllImport("user32.dll")]
-	static extern void keybd_event(byte bVk, byte bScan, uint dwFlags, UIntPtr extra);
+	static extern int keybd_event(byte bVk, byte bScan, uint dwFlags, UIntPtr extra);
 
 	public static void Main(string[] args)
 	{
@@ -30,6 +30,7 @@ public static class Program
 			case "up": Host.Up(); Host.Frame(); break;
 			case "click": Run(new[] { "move", w[1], w[2] }); Run(new[] { "down" }); Run(new[] { "up" }); break;
 			case "focus": Host.Focus(w[1] == "on"); Host.Frame(); break;
+			case "pause": Host.Pause(w[1] == "on"); Host.Frame(); break;
 			case "quit": Host.Quit(); Host.Frame(); break;
 			case "open": typeof(SharedWindows).GetField(w[1]).SetValue(UnityEngine.Object.FindObjectOfType(typeof(SharedWindows)), true); Host.Frame(); break;
 			case "show": Show(GameObject.Find(w[1]), w.Skip(2)); break;
@@ -55,11 +56,11 @@ public static class Program
 
 	public static void Keys(params KeyCode[] keys)
 	{
-		foreach (var k in keys) keybd_event(Vk(k), 0, 0, UIntPtr.Zero);
-		Host.Press(keys);
+		var passed = keys.Where(k => Vk(k) == 0 || keybd_event(Vk(k), 0, 0, UIntPtr.Zero) == 0).ToArray();
+		Host.Press(passed);
 		Host.Frame();
-		Host.Release(keys);
-		foreach (var k in keys.Reverse()) keybd_event(Vk(k), 0, 2, UIntPtr.Zero);
+		Host.Release(passed);
+		foreach (var k in keys.Reverse()) if (Vk(k) != 0) keybd_event(Vk(k), 0, 2, UIntPtr.Zero);
 	}
 
 	static byte Vk(KeyCode k)
@@ -80,7 +81,14 @@ public static class Program
 			case KeyCode.Delete: return 0x2E;
 			case KeyCode.End: return 0x23;
 			case KeyCode.Home: return 0x24;
-			default: return (byte)k;
+			case KeyCode.PageUp: return 0x21;
+			case KeyCode.PageDown: return 0x22;
+			case KeyCode.Insert: return 0x2D;
+			case KeyCode.UpArrow: return 0x26;
+			case KeyCode.DownArrow: return 0x28;
+			case KeyCode.RightArrow: return 0x27;
+			case KeyCode.LeftArrow: return 0x25;
+			default: return k < KeyCode.Delete ? (byte)k : (byte)0;
 		}
 	}
 }

@@ -15,8 +15,8 @@ public static class Game
 
 	public static void Start(string scene, int level = 0)
 	{
-		Host.Reset();
 		PlayerPrefs.DeleteAll();
+		Host.Reset();
 		Release();
 		Scenes.Register(level);
 		Host.Load(scene);

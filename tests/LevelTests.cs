@@ -67,6 +67,7 @@ public class LevelTests
 			built[4].GetComponent<Mixer>(), built[5].GetComponent<Cook>(), built[6].GetComponent<Shop1>(), built[7].GetComponent<Scene>(), built[8].GetComponent<EVO>() },
 			new Component[] { level.convair, level.bank, level.catapult, level.mixer, level.cook, level.shop1, level.scene, level.evo });
 		Assert.NotNull(GameObject.Find("Stone(Clone)"));
+		Assert.Equal(1, level.ResCount[79]);
 		Assert.Null(GameObject.Find("LightCone(Clone)"));
 		Assert.Equal(0, Host.Errors);
 	}
@@ -79,7 +80,6 @@ public class LevelTests
 		Host.Run(5);
 		float bare = 2 - level.tforminglv1;
 		Object.Instantiate(level.res.grass);
-		level.UpdateGrass();
 		level.tforminglv1 = 2;
 		Host.Run(5);
 		Assert.True(level.tforminglv1 < 2 && bare > 2 * (2 - level.tforminglv1));
@@ -198,16 +198,14 @@ public class LevelTests
 	public void GrassSpawnsTheLevelsCreaturesUpToItsMaximum()
 	{
 		var level = Game.Level(4);
-		level.UpdateGrass();
 		Host.Run(8);
+		Assert.Equal(6, level.Grasscount);
 		Assert.Equal(5, Count<AI5>());
 		Assert.NotNull(GameObject.Find("Creature1(Clone)"));
 		Object.Instantiate(level.res.grass);
-		level.UpdateGrass();
 		Host.Run(8);
 		Assert.Equal(7, Count<AI5>());
 		for (int i = 0; i < 10; i++) Object.Instantiate(level.res.grass);
-		level.UpdateGrass();
 		Host.Run(8);
 		Assert.Equal(7, Count<AI5>());
 	}

@@ -73,6 +73,34 @@ public class SystemTests
 	}
 
 	[Fact]
+	public void HookedKeysRepeatedKeysScreenModeAndClockHold()
+	{
+		Game.Start("Savoc");
+		Host.Run(0.3f);
+		Program.Keys(KeyCode.Space);
+		Program.Keys(KeyCode.Space);
+		Host.Frame();
+		Assert.Equal("StartScreen", Application.loadedLevelName);
+		Game.Start("Savoc");
+		Screen.SetResolution(1024, 768, true);
+		Host.Run(0.4f);
+		Program.Keys(KeyCode.DownArrow, KeyCode.Tab);
+		Assert.Equal(0, Game.IsIconic(SysInter.hwnd));
+		Program.Keys(KeyCode.LeftControl, KeyCode.Escape);
+		Host.Frame();
+		Assert.Equal(1, Game.IsIconic(SysInter.hwnd));
+		Assert.Equal("Savoc", Application.loadedLevelName);
+		Program.Keys(KeyCode.LeftControl, KeyCode.Escape);
+		Host.Reset();
+		Assert.Equal((1024, 768, true), (Screen.width, Screen.height, Screen.fullScreen));
+		Game.Start("StartScreen");
+		var hud = new GameObject("HUD").AddComponent<GUIGroup>();
+		hud.StartCoroutine("Timer");
+		Host.Run(200);
+		Assert.Equal((3, 20), (hud.minutes, hud.seconds));
+	}
+
+	[Fact]
 	public void WaterAnimatesThenGoes()
 	{
 		Game.Start("StartScreen");

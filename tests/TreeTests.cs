@@ -17,25 +17,46 @@ public class TreeTests
 		return coin;
 	}
 
-	[Fact]
-	public void CoinJumpsSwimsBlinksGoesOrFliesToTheCounter()
+	static Transform Shoot(LevelStatus level, GameObject load)
 	{
-		var level = Game.Level(0);
-		var coin = Coin(level, 2);
-		var left = Coin(level, 0);
+		load.transform.position = new Vector3(-90, 60, 220);
+		level.ObjectMouseUp(load);
+		var pirate = GameObject.Find("Pirate(Clone)");
+		int id = pirate.GetComponent<AIEnemyPirates>().id;
+		Click(pirate);
+		Assert.False(pirate || load || level.catapult.isLoaded || level.isCtpld);
+		var coin = GameObject.Find("Coin(Clone)").transform;
+		Assert.Equal(id, coin.GetComponent<CoinDrop>().id);
+		return coin;
+	}
+
+	[Fact]
+	public void PirateShotFromTheLoadedCatapultDropsACoinThatGoesOrFliesToTheCounter()
+	{
+		var level = Game.Level(11, true);
+		Host.Run(5);
+		Click(GameObject.Find("Pirate(Clone)"));
+		Assert.False(GameObject.Find("Coin(Clone)"));
+		var coin = Shoot(level, GameObject.Find("Stone(Clone)"));
+		Assert.Same(level.gui.cursor1tx, level.gui.cursortx);
+		Assert.Equal(1, level.account.pirates);
+		float z = coin.position.z;
 		Host.Run(0.3f);
 		Assert.Contains(level.MoneyAppSnd, coin.audio.played);
-		Assert.True(coin.position.x > 20 && coin.position.z != 0);
+		Assert.NotEqual(z, coin.position.z);
+		int credits = 500 + new[] { 100, 150, 200, 400 }[coin.GetComponent<CoinDrop>().id];
 		Click(coin.gameObject);
 		Host.Run(2);
 		Assert.False(coin);
-		Assert.Equal(500 + 200, level.credits);
+		Assert.Equal(credits, level.credits);
+		var left = Shoot(level, (GameObject)Object.Instantiate(level.ResPrefab[1]));
+		z = left.position.z;
 		Host.Run(5);
-		Assert.InRange(Mathf.Abs(left.position.z), 35f, 37f);
+		Assert.InRange(Mathf.Abs(left.position.z - z), 34f, 37f);
 		Assert.NotEqual(1f, left.renderer.material.color.r);
-		Host.Run(8);
+		Host.Run(10);
 		Assert.False(left);
-		Assert.Equal(700, level.credits);
+		Assert.Equal(credits, level.credits);
 		Assert.Equal(0, Host.Errors);
 	}
 

@@ -28,9 +28,10 @@ public class TutorialTests
 		Assert.Equal("Help 9.3", level.tempstr);
 		Host.Run(3);
 		Assert.True(level.isHelp && level.lvmess.HintArrows[0].renderer.enabled);
-		var item = (GameObject)Object.Instantiate(level.ResPrefab[7]);
-		level.shop1.slot2 = item.transform;
-		Host.Frame();
+		Host.Over((GameObject)level.StrIns[0]);
+		Host.Down(); Host.Frame();
+		Host.Move(580, 150); Host.Run(0.1f);
+		Host.Up(); Host.Frame();
 		Assert.False(level.isHelp || level.lvmess.HintArrows[0].renderer.enabled);
 		Assert.Equal("Help 9.4", level.tempstr);
 		Game.Click(677, 470);

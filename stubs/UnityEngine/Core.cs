@@ -27,7 +27,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { if (obj) Host.destroyQueue.Add((obj, Time.time + t)); }
+		public static void Destroy(Object obj, float t) { if (obj) Host.destroyQueue.Add((obj, Host.clock + t)); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target is Component c ? c.gameObject : target as GameObject;
@@ -165,7 +165,7 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal string name;
 		internal object wait;
-		internal float until;
+		internal double until;
 		internal int frame;
 		internal bool done, stopped;
 	}

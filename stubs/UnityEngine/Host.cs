@@ -10,7 +10,7 @@ namespace UnityEngine
 	public static class Host
 	{
 		internal static List<GameObject> objects = new List<GameObject>();
-		internal static List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
+		internal static List<(Object obj, double at)> destroyQueue = new List<(Object, double)>();
 		internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static bool building, quitCancelled;
 		internal static string pendingLevel;
@@ -26,6 +26,7 @@ namespace UnityEngine
 		public static int Errors;
 		public static int FrameCount;
 		public static bool Ended;
+		internal static double clock;
 
 		public static void Register(string scene, Action build) { scenes[scene] = build; }
 
@@ -133,18 +134,18 @@ namespace UnityEngine
 			}
 			catch (Exception e) { c.done = true; Exception(e); return; }
 			c.wait = c.routine.Current;
-			if (c.wait is WaitForSeconds w) c.until = Time.time + w.seconds;
+			if (c.wait is WaitForSeconds w) c.until = clock + w.seconds;
 		}
 
 		static bool Ready(Coroutine c)
 		{
-			if (c.wait is WaitForSeconds) return Time.time >= c.until - 1e-5f;
+			if (c.wait is WaitForSeconds) return clock >= c.until - 1e-6;
 			if (c.wait is Coroutine inner) return inner.done && !inner.stopped;
 			return true;
 		}
 
 		public static void Press(params KeyCode[] keys) { pressNext.UnionWith(keys); }
-		public static void Release(params KeyCode[] keys) { releaseNext.UnionWith(keys); }
+		public static void Release(params KeyCode[] keys) { held.ExceptWith(keys.Except(pressNext)); releaseNext.UnionWith(keys.Intersect(pressNext)); }
 		public static void Move(float x, float y) { pointer = new Vector2(x, y); }
 		public static void Down() { pressButton = true; }
 		public static void Up() { releaseButton = true; }
@@ -157,7 +158,7 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			Time.deltaTime = dt * Time.timeScale;
-			Time.time += Time.deltaTime;
+			Time.time = (float)(clock += Time.deltaTime);
 			down = new HashSet<KeyCode>(pressNext.Except(held));
 			held.UnionWith(pressNext);
 			held.ExceptWith(releaseNext);
@@ -189,7 +190,7 @@ namespace UnityEngine
 			foreach (var mb in Behaviours()) Send(mb, "OnGUI");
 			GUI.End();
 
-			foreach (var d in destroyQueue.Where(d => d.at <= Time.time + 1e-5f).ToList())
+			foreach (var d in destroyQueue.Where(d => d.at <= clock + 1e-6).ToList())
 			{
 				destroyQueue.Remove(d);
 				if (d.obj is GameObject g) Remove(g);
@@ -201,7 +202,7 @@ namespace UnityEngine
 
 		public static void Run(float seconds, float dt = 1f / 60f)
 		{
-			for (float t = 0; t < seconds - 1e-6f && !Ended; t += dt) Frame(dt);
+			for (int n = (int)Math.Ceiling(seconds / dt - 1e-3); n > 0 && !Ended; n--) Frame(dt);
 		}
 
 		static void Remove(GameObject g)
@@ -235,12 +236,13 @@ namespace UnityEngine
 			FrameCount = 0;
 			Ended = false;
 			Time.time = Time.deltaTime = 0;
+			clock = 0;
 			Time.timeScale = 1;
-			Screen.Reset();
 			AudioListener.volume = 1;
 			RenderSettings.ambientLight = Color.white;
 			Application.loadedLevelName = "";
 			PlayerPrefs.Reload();
+			Screen.Reset();
 		}
 	}
 

@@ -19,9 +19,10 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width = 800, height = 600;
+		public static int width, height;
 		static bool full;
-		public static bool showCursor = true;
+		public static bool showCursor;
+		static Screen() { Reset(); }
 		public static bool fullScreen
 		{
 			get { return full; }
@@ -41,9 +42,18 @@ namespace UnityEngine
 			width = w;
 			height = h;
 			full = fullscreen;
+			PlayerPrefs.SetInt("Screenmanager Resolution Width", w);
+			PlayerPrefs.SetInt("Screenmanager Resolution Height", h);
+			PlayerPrefs.SetInt("Screenmanager Is Fullscreen mode", fullscreen ? 1 : 0);
 			Host.Output("resolution set: " + w + "x" + h + (fullscreen ? " full screen" : " windowed"));
 		}
-		internal static void Reset() { width = 800; height = 600; full = false; showCursor = true; }
+		internal static void Reset()
+		{
+			width = PlayerPrefs.GetInt("Screenmanager Resolution Width", 800);
+			height = PlayerPrefs.GetInt("Screenmanager Resolution Height", 600);
+			full = PlayerPrefs.GetInt("Screenmanager Is Fullscreen mode") == 1;
+			showCursor = true;
+		}
 	}
 
 	public enum KeyCode

@@ -122,7 +122,7 @@ WINAPI_W(int, UnhookWindowsHookEx, (int h));
 int CallNextHookEx(int h, int nCode, int wParam, KBDLLHOOKSTRUCT *lParam) { (void)h; (void)nCode; (void)wParam; (void)lParam; return 0; }
 WINAPI_W(int, CallNextHookEx, (int h, int nCode, int wParam, KBDLLHOOKSTRUCT *lParam));
 
-void keybd_event(unsigned char bVk, unsigned char bScan, unsigned int dwFlags, unsigned long extra)
+int keybd_event(unsigned char bVk, unsigned char bScan, unsigned int dwFlags, unsigned long extra)
 {
 	KBDLLHOOKSTRUCT k;
 	int up = (dwFlags & 2) != 0;
@@ -135,8 +135,7 @@ void keybd_event(unsigned char bVk, unsigned char bScan, unsigned int dwFlags, u
 	k.flags = (dwFlags & 1) | (up ? 0x80 : 0) | (alt_down ? 0x20 : 0);
 	k.time = key_time += 10;
 	k.dwExtraInfo = (int)extra;
-	if (hook)
-		hook(0, (sys ? 0x104 : 0x100) + up, &k);
+	return hook ? hook(0, (sys ? 0x104 : 0x100) + up, &k) : 0;
 }
 
 int SetCursorPos(int x, int y) { cursor_x = x; cursor_y = y; return 1; }

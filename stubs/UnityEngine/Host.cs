@@ -158,7 +158,7 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			Time.deltaTime = dt * Time.timeScale;
-			Time.time = (float)(clock += Time.deltaTime);
+			clock += Time.deltaTime;
 			down = new HashSet<KeyCode>(pressNext.Except(held));
 			held.UnionWith(pressNext);
 			held.ExceptWith(releaseNext);
@@ -235,7 +235,7 @@ namespace UnityEngine
 			Errors = 0;
 			FrameCount = 0;
 			Ended = false;
-			Time.time = Time.deltaTime = 0;
+			Time.deltaTime = 0;
 			clock = 0;
 			Time.timeScale = 1;
 			AudioListener.volume = 1;

@@ -8,7 +8,8 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time, deltaTime, timeScale = 1;
+		public static float deltaTime, timeScale = 1;
+		public static float time { get { return (float)Host.clock; } }
 	}
 
 	public struct Resolution

@@ -101,6 +101,7 @@ public static partial class Scenes
 		}
 		if (i == 12) {
 			c.ispirates = true; c.isStorage = true; c.StorageId = new[] { 44, 1, 31, 2, 80 }; c.StorageQuant = new[] { 5, 3, 6, 1, 2 };
+			c.goalsCount = 2; c.goalsID = new[] { 28, 44 }; c.goalsQuant = new[] { 1000, 3 };
 		}
 		if (i % 5 == 4) {
 			c.isgrasplaz = true; c.grasplaziertzahlen = 6;

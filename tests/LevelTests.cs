@@ -106,18 +106,21 @@ public class LevelTests
 	[Fact]
 	public void AllGoalsMetEndTheLevel()
 	{
-		var level = Game.Level(0, true);
+		var level = Game.Level(12, true);
 		Host.Run(3);
-		level.credits = 1000;
-		level.ResCount[44] = 3;
-		level.tforminglv1 = 7;
-		level.UpdateGoals();
+		level.credits = 946;
+		Host.Over((GameObject)level.StrIns[0]);
+		Host.Down(); Host.Frame();
+		Host.Move(420, 70); Host.Run(0.1f);
+		Host.Up(); Host.Frame();
+		Assert.False(level.isComplete);
+		Host.Run(2);
 		Assert.True(level.isComplete);
 		int seconds = level.gui.seconds;
 		Host.Run(3);
 		Assert.Equal(seconds, level.gui.seconds);
 		Assert.Equal(level.goldbonus, level.curbonus);
-		Assert.True(level.gui.wnd[2] && level.gui.goaldone.Take(3).All(d => d));
+		Assert.True(level.gui.wnd[2] && level.gui.goaldone.Take(2).All(d => d));
 		Assert.NotNull(GameObject.Find("SalutLevel(Clone)"));
 	}
 

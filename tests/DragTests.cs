@@ -13,14 +13,6 @@ public class DragTests
 		if (begin) Host.Run(3);
 	}
 
-	static void Drag(GameObject go, float x, float y, float hold = 0.1f)
-	{
-		Host.Over(go);
-		Host.Down(); Host.Frame();
-		Host.Move(x, y); Host.Run(hold);
-		Host.Up(); Host.Frame();
-	}
-
 	static GameObject Shelf(int i) { return (GameObject)level.StrIns[i]; }
 
 	// an item let go at world (x, z), as OnMouseUp hands it over
@@ -44,11 +36,11 @@ public class DragTests
 		Start(3, false);
 		Assert.Equal("2 1 3", string.Join(" ", level.StrTxt.Take(3).Select(t => t.text)));
 		var first = Shelf(0);
-		Drag(first, 400, 300);
+		Game.Drag(first, 400, 300);
 		Assert.Equal("1", level.StrTxt[0].text);
 		Assert.NotSame(first, Shelf(0));
 		Assert.True(Shelf(0).GetComponent<ObjectStatus>().isDrag);
-		Drag(Shelf(1), 400, 300);
+		Game.Drag(Shelf(1), 400, 300);
 		Assert.Equal(2, level.StrArr.length);
 		Assert.False(level.StrTxt[2].enabled);
 		Assert.Equal(31, Shelf(1).GetComponent<ObjectStatus>().ObjectID);
@@ -99,12 +91,12 @@ public class DragTests
 		Host.Run(2);
 		Assert.False(level.HintArrows[2].renderer.enabled);
 		var creature = Shelf(1);
-		Drag(creature, 400, 480);
+		Game.Drag(creature, 400, 480);
 		Assert.Equal(4, level.dragzone);
 		Assert.Equal("True False False True True", string.Join(" ", level.HintArrows.Select(a => a.renderer.enabled)));
 		Host.Run(2);
 		level.lvmess.StartCoroutine("ArrowHint", 0);
-		Drag(creature, 400, 480);
+		Game.Drag(creature, 400, 480);
 		Assert.DoesNotContain(level.HintArrows, a => a.renderer.enabled);
 		Assert.Equal(0, Host.Errors);
 	}

@@ -48,6 +48,14 @@ public static class Game
 		Host.Frame();
 	}
 
+	public static void Drag(GameObject go, float x, float y)
+	{
+		Host.Over(go);
+		Host.Down(); Host.Frame();
+		Host.Move(x, y); Host.Run(0.1f);
+		Host.Up(); Host.Frame();
+	}
+
 	public static void Release()
 	{
 		SysInter.UnHookAll();

@@ -109,10 +109,7 @@ public class LevelTests
 		var level = Game.Level(12, true);
 		Host.Run(3);
 		level.credits = 946;
-		Host.Over((GameObject)level.StrIns[0]);
-		Host.Down(); Host.Frame();
-		Host.Move(420, 70); Host.Run(0.1f);
-		Host.Up(); Host.Frame();
+		Game.Drag((GameObject)level.StrIns[0], 420, 70);
 		Assert.False(level.isComplete);
 		Host.Run(2);
 		Assert.True(level.isComplete);

@@ -28,10 +28,7 @@ public class TutorialTests
 		Assert.Equal("Help 9.3", level.tempstr);
 		Host.Run(3);
 		Assert.True(level.isHelp && level.lvmess.HintArrows[0].renderer.enabled);
-		Host.Over((GameObject)level.StrIns[0]);
-		Host.Down(); Host.Frame();
-		Host.Move(580, 150); Host.Run(0.1f);
-		Host.Up(); Host.Frame();
+		Game.Drag((GameObject)level.StrIns[0], 580, 150);
 		Assert.False(level.isHelp || level.lvmess.HintArrows[0].renderer.enabled);
 		Assert.Equal("Help 9.4", level.tempstr);
 		Game.Click(677, 470);

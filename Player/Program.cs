@@ -23,8 +23,8 @@ public static class Program
 		switch (w[0])
 		{
 			case "wait": Host.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); break;
-			case "key": Keys(w.Skip(1).Select(k => Enum.Parse<KeyCode>(k, true)).ToArray()); break;
-			case "move": Host.Move(float.Parse(w[1]), float.Parse(w[2])); break;
+			case "key": if (w.Skip(1).All(k => Enum.TryParse<KeyCode>(k, true, out _))) Keys(w.Skip(1).Select(k => Enum.Parse<KeyCode>(k, true)).ToArray()); else Console.WriteLine("key: no such key"); break;
+			case "move": Host.Move(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture)); break;
 			case "over": Host.Over(w.Length > 1 ? GameObject.Find(string.Join(" ", w.Skip(1))) : null); break;
 			case "down": Host.Down(); Host.Frame(); break;
 			case "up": Host.Up(); Host.Frame(); break;
@@ -32,7 +32,7 @@ public static class Program
 			case "focus": Host.Focus(w[1] == "on"); Host.Frame(); break;
 			case "pause": Host.Pause(w[1] == "on"); Host.Frame(); break;
 			case "quit": Host.Quit(); Host.Frame(); break;
-			case "open": typeof(SharedWindows).GetField(w[1]).SetValue(UnityEngine.Object.FindObjectOfType(typeof(SharedWindows)), true); Host.Frame(); break;
+			case "open": if (typeof(SharedWindows).GetField(w[1]) is System.Reflection.FieldInfo f) { f.SetValue(UnityEngine.Object.FindObjectOfType(typeof(SharedWindows)), true); Host.Frame(); } else Console.WriteLine("open: no such window"); break;
 			case "show": Show(GameObject.Find(w[1]), w.Skip(2)); break;
 			default: Console.WriteLine("unknown line: " + string.Join(" ", w)); break;
 		}

@@ -135,7 +135,7 @@ public class DragTests
 		Host.Run(0.5f);
 		Assert.InRange(level.cursor.transform.eulerAngles.y, 40, 50);
 		Near(-30, 129, Drop(level.ResPrefab[14], -90, 220, 1), 0);
-		Near(86, -86, Drop(level.ResPrefab[14], -180, 0, 1), 15);
+		Near(71, -86, Drop(level.ResPrefab[14], -180, 0, 1), 15);
 		Assert.Equal(4, level.dragzone);
 		Assert.Equal(0, Host.Errors);
 	}

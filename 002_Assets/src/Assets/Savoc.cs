@@ -23,6 +23,6 @@ public class Savoc : MonoBehaviour {
 			isint=true;
 			Application.LoadLevel("StartScreen");
 			}
-		if(Input.GetKeyDown(KeyCode.X) && Input.GetKeyDown(KeyCode.P)) Application.LoadLevel("MiniGame1");
+		if(Input.GetKey(KeyCode.X) && Input.GetKey(KeyCode.P) && (Input.GetKeyDown(KeyCode.X) || Input.GetKeyDown(KeyCode.P))) Application.LoadLevel("MiniGame1");
 	}
 }

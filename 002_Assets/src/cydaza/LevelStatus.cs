@@ -1509,7 +1509,7 @@ public class LevelStatus : MonoBehaviour {
 		rx = Random.Range(-15,15);
 		ry = Random.Range(0,30);
 		pos = go.transform.position;
-		pos.x = 71 + ry;
+		pos.x = 71 + rx;
 		pos.z = -101 + ry;
 		go.transform.position = pos;
 		go.GetComponent<ObjectStatus>().MouseUpPoint = go.transform.position;
@@ -1839,7 +1839,7 @@ public class LevelStatus : MonoBehaviour {
 		scalestep /= os.scalemult * 0.1f;
 		while ( true )
 		{
-			if ( !go || pck ) yield break;
+			if ( !go || os.isPicked ) yield break;
 			else if ( go.transform.position.x <= destination.x || fallheight <= 0 )
 			{
 				go.GetComponent<ObjectStatus>().PlaySound(res.dropSnd);

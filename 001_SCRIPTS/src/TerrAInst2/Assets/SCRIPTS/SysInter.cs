@@ -53,7 +53,7 @@ public class SysInter : MonoBehaviour {
     public const int SW_RESTORE = 9;
     public const int SW_SHOW = 5;
     public const int SW_SHOWNORMAL = 1;
-    public const int SW_SHOWDEFAULT = 16;
+    public const int SW_SHOWDEFAULT = 10;
     public const int SW_SHOWMAXIMIZED = 3;
     public const int SW_SHOWMINIMIZED = 2;
 

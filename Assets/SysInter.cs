@@ -107,8 +107,8 @@ public class SysInter : MonoBehaviour {
     public static bool iswndmdtgl = false;
 
     public GUIText[] txt;
-    private static System.Threading.Mutex mmut = null;
-    private static bool crt;
+    private static System.Threading.Mutex mutex = null;
+    private static bool created;
     public static int hwnd = 0;
     public static bool found = false;
     private static int HookID = 0;
@@ -180,7 +180,7 @@ public class SysInter : MonoBehaviour {
                                 if(Screen.fullScreen && !ismin || ismin)
                                 {
                                     retn = true;
-                                    KeysScroll();
+                                    ToggleMinimized();
                                 }
 
                             }
@@ -191,7 +191,7 @@ public class SysInter : MonoBehaviour {
                             if(Screen.fullScreen && !ismin)
                             {
                                 retn = true;
-                                KeysScroll();
+                                ToggleMinimized();
                             }
                         
                         break;
@@ -200,7 +200,7 @@ public class SysInter : MonoBehaviour {
                             {
                                 if(Screen.fullScreen && !ismin)
                                 {
-                                    KeysScroll();
+                                    ToggleMinimized();
                                     retn=true;
                                     return retn?(1):CallNextHookEx(0, nCode, wParam, ref lParam);
                                 }
@@ -217,12 +217,12 @@ public class SysInter : MonoBehaviour {
                                     if(Screen.fullScreen && !ismin)
                                     {
                                         retn = true;
-                                        KeysScroll();
+                                        ToggleMinimized();
                                     }
                                 }else if(Screen.fullScreen && !ismin)
                                 {
                                     retn = true;
-                                    KeysScroll();
+                                    ToggleMinimized();
                                 }
                             }
                         break;
@@ -260,13 +260,13 @@ public class SysInter : MonoBehaviour {
     }
     
 
-    public static bool ChkCycle()
+    public static bool IsOnlyInstance()
     {
-        mmut = new System.Threading.Mutex(false, "TerrAInst2", out crt);
-        return crt;
+        mutex = new System.Threading.Mutex(false, "TerrAInst2", out created);
+        return created;
     }
 
-    private static void KeysScroll()
+    private static void ToggleMinimized()
     {
         if(ismin)
         {
@@ -286,8 +286,7 @@ public class SysInter : MonoBehaviour {
     public static bool Report(int Hwnd, int lParam)
     {
         int id = 0;
-        id = 0;
-        int processId = GetWindowThreadProcessId(Hwnd, out id);
+        GetWindowThreadProcessId(Hwnd, out id);
         
         if(id==procID)
         {

@@ -8,7 +8,7 @@ public class SysWrapper : MonoBehaviour {
 
 	public virtual void Awake() {
 		DontDestroyOnLoad(this);
-		if(!SysInter.ChkCycle()) System.Diagnostics.Process.GetCurrentProcess().Kill();
+		if(!SysInter.IsOnlyInstance()) System.Diagnostics.Process.GetCurrentProcess().Kill();
 		else {
 			SysInter.GetWHandle();
 			SysInter.HookAll();

@@ -59,7 +59,7 @@ public static class Game
 	public static void Release()
 	{
 		SysInter.UnHookAll();
-		(typeof(SysInter).GetField("mmut", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) as IDisposable)?.Dispose();
+		(typeof(SysInter).GetField("mutex", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null) as IDisposable)?.Dispose();
 		SysInter.ismin = SysInter.iswndmdtgl = false;
 	}
 

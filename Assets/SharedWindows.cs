@@ -87,10 +87,10 @@ public class SharedWindows : MonoBehaviour {
 							, rwwndheight), RwWnd, "Rewards");
 	if(reswnd){
 		GUI.skin.window=StWndSt;
-		GUI.Window(1, new Rect(Screen.width / 2 - 326/2
-							, Screen.height / 2 - 454/2
-							, 326
-							, 454), ResWnd,string.Empty);
+		GUI.Window(1, new Rect(Screen.width / 2 - (stwndwidth/2)
+							, Screen.height / 2 - (stwndheight/2)
+							, stwndwidth
+							, stwndheight), ResWnd,string.Empty);
 		GUI.BringWindowToFront(1);
 		}
 	}
@@ -105,7 +105,7 @@ public class SharedWindows : MonoBehaviour {
 	GUI.DrawTexture(new Rect( 65, -10, 200 , 80)
 					, account.makedTx[14], ScaleMode.StretchToFill, true, 0.0f);
 	GUI.skin=sSkin;
-	// Masik
+	// Music
 	GUI.DrawTexture(new Rect( 36, 75, 250 , 40)
 					, account.makedTx[30], ScaleMode.StretchToFill, true, 0.0f);
 	account.mskvol = GUI.HorizontalSlider (new Rect (20, 105, stwndwidth-40, 30),
@@ -242,19 +242,19 @@ public class SharedWindows : MonoBehaviour {
 		else if(cms) cms.ComixPos();
 	}
 
- public virtual void OnApplicationFocus (bool @is) {
-	Correction(@is);
+ public virtual void OnApplicationFocus (bool focus) {
+	Correction(focus);
 	}
- public virtual void OnApplicationPause	(bool @is) {
-	Correction(!@is);
+ public virtual void OnApplicationPause	(bool pause) {
+	Correction(!pause);
 	}
 
  public virtual void ResetCursor() {
 	SysInter.SetCursorPos((int)(account.curres.width*0.5f),(int)(account.curres.height*0.5f));
 	}
 
- public virtual void Correction(bool @is) {
-	if(@is){
+ public virtual void Correction(bool active) {
+	if(active){
 		if(SysInter.ismin)	SysInter.ismin=!SysInter.ismin;
 		SysWrapper.isact=true;
 		AudioListener.volume=1f;

@@ -14,12 +14,12 @@ public class CoinDrop : MonoBehaviour
     private Vector3 dest;
     private float flyspeed;
     private float lengthjump;
-    private float hightjumpcoeff;
+    private float heightjumpcoeff;
     private byte dirjump;
     private float oldx;
     private float scoeff;
     private bool isPicked;
-    private int[] piretesbonus;
+    private int[] piratesbonus;
     public virtual void Awake()
     {
         level = (LevelStatus) UnityEngine.Object.FindObjectOfType(typeof(LevelStatus));
@@ -30,8 +30,8 @@ public class CoinDrop : MonoBehaviour
     {
         flyspeed = 10f;
         lengthjump = 35f;
-        hightjumpcoeff = 1f;
-        piretesbonus = new int[]
+        heightjumpcoeff = 1f;
+        piratesbonus = new int[]
         {
             100,
             150,
@@ -48,12 +48,12 @@ public class CoinDrop : MonoBehaviour
         yield return StartCoroutine("Jump");
         StartCoroutine(SMelt());
         StartCoroutine("Swim");
-        StartCoroutine("Crap");
+        StartCoroutine("Expire");
         StartCoroutine("Blink");
     }
     public virtual IEnumerator Growth()
     {
-        Vector3 ss = transform.localScale/(float) 10;
+        Vector3 ss = transform.localScale/10;
         transform.localScale = ss;
         while (true)
         {
@@ -77,7 +77,7 @@ public class CoinDrop : MonoBehaviour
     }
     public virtual IEnumerator SMelt()
     {
-        Vector3 ss = transform.localScale/(float) 10;
+        Vector3 ss = transform.localScale/10;
         while (true)
         {
             if (!(transform.localScale.x < ss.x*12))
@@ -138,9 +138,9 @@ public class CoinDrop : MonoBehaviour
             yield return null;
         }
     }
-    public virtual IEnumerator Dissapear()
+    public virtual IEnumerator Disappear()
     {
-        Vector3 sstep = transform.localScale/(float) 10;
+        Vector3 sstep = transform.localScale/10;
         isPicked = true;
         while (true)
         {
@@ -156,10 +156,10 @@ public class CoinDrop : MonoBehaviour
             yield return null;
         }
     }
-    public virtual IEnumerator Crap()
+    public virtual IEnumerator Expire()
     {
         yield return new WaitForSeconds(12f);
-        yield return StartCoroutine(Dissapear());
+        yield return StartCoroutine(Disappear());
         StopCoroutine("Swim");
         StopCoroutine("Blink");
         UnityEngine.Object.Destroy(gameObject);
@@ -173,17 +173,13 @@ public class CoinDrop : MonoBehaviour
         }
         shootp = transform.position;
         dest = shootp + new Vector3(0f, 0f, lengthjump);
-        var hcoeff = default(float);
-        var lowv = new Vector3(0f, 0f, 0f);
-        var highv = default(float);
+        var lowv = shootp;
         var dir = dest - shootp;
-        lowv = shootp;
         dir.Normalize();
-        var testdir = default(Vector3);
-        hcoeff = Vector3.Distance(shootp, dest)*hightjumpcoeff/Mathf.Pow(Vector3.Distance(shootp, dest)*0.5f, 2f);
+        var hcoeff = Vector3.Distance(shootp, dest)*heightjumpcoeff/Mathf.Pow(Vector3.Distance(shootp, dest)*0.5f, 2f);
         while (true)
         {
-            testdir = dest - lowv;
+            var testdir = dest - lowv;
             testdir.Normalize();
             if (Mathf.Abs(dir.x - testdir.x) > 1f || !(Mathf.Abs(dir.z - testdir.z) <= 1f))
             {
@@ -192,7 +188,7 @@ public class CoinDrop : MonoBehaviour
             }
             lowv = lowv + (dir*flyspeed*Time.deltaTime)*5;
             transform.position = lowv;
-            highv = -(Vector3.Distance(shootp, lowv)*Vector3.Distance(shootp, lowv)) + Vector3.Distance(shootp, lowv)*Mathf.Abs(lengthjump);
+            var highv = -(Vector3.Distance(shootp, lowv)*Vector3.Distance(shootp, lowv)) + Vector3.Distance(shootp, lowv)*Mathf.Abs(lengthjump);
             Vector3 pos = transform.position;
             pos.x = transform.position.x + highv*hcoeff;
             transform.position = pos;
@@ -202,11 +198,10 @@ public class CoinDrop : MonoBehaviour
     }
     public virtual IEnumerator FlyUp()
     {
-        Transform tmp = null;
-        tmp = (Transform) UnityEngine.Object.Instantiate(level.DnaStarsFly, transform.position, level.DnaStarsFly.rotation);
+        Transform tmp = (Transform) UnityEngine.Object.Instantiate(level.DnaStarsFly, transform.position, level.DnaStarsFly.rotation);
         tmp.parent = transform;
         StopCoroutine("Swim");
-        StopCoroutine("Crap");
+        StopCoroutine("Expire");
         var dir = new Vector3(270, transform.position.y, 150f) - transform.position;
         dir.Normalize();
         while (true)
@@ -214,7 +209,7 @@ public class CoinDrop : MonoBehaviour
             if (!(transform.position.x < 270f))
             {
                 level.gui.StartCoroutine(level.gui.CreditsBlink(true));
-                level.credits = checked(level.credits + piretesbonus[(int) id]);
+                level.credits = checked(level.credits + piratesbonus[id]);
                 if (level.account.GadjetsAv[10])
                 {
                     level.credits = checked(level.credits + 20);
@@ -256,8 +251,5 @@ public class CoinDrop : MonoBehaviour
             }
             yield return null;
         }
-    }
-    public virtual void Main()
-    {
     }
 }

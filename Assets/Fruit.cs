@@ -51,24 +51,16 @@ public class Fruit : MonoBehaviour
         {
             deltime = 0.2f;
         }
-        float scaleX = transform.localScale.x - 10.0f;
         Vector3 scale = transform.localScale;
-        scale.x = scaleX;
-        transform.localScale = scale;
-        float scaleZ = transform.localScale.z - 10.0f;
-        scale = transform.localScale;
-        scale.z = scaleZ;
+        scale.x -= 10.0f;
+        scale.z -= 10.0f;
         transform.localScale = scale;
         for (int i = 0; i < 100; i = checked(i + 1))
         {
             yield return new WaitForSeconds(deltime);
-            scaleX = transform.localScale.x + 0.1f;
             scale = transform.localScale;
-            scale.x = scaleX;
-            transform.localScale = scale;
-            scaleZ = transform.localScale.z + 0.1f;
-            scale = transform.localScale;
-            scale.z = scaleZ;
+            scale.x += 0.1f;
+            scale.z += 0.1f;
             transform.localScale = scale;
             if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(GetComponent(typeof(ObjectStatus)), "ObjectID"), 45))
             {
@@ -80,13 +72,9 @@ public class Fruit : MonoBehaviour
                 {
                     Destroy(gameObject);
                 }
-                float red = renderer.material.color.r + 0.0075f;
                 Color color = renderer.material.color;
-                color.r = red;
-                renderer.material.color = color;
-                float blue = renderer.material.color.b + 0.01f;
-                color = renderer.material.color;
-                color.b = blue;
+                color.r += 0.0075f;
+                color.b += 0.01f;
                 renderer.material.color = color;
             }
         }
@@ -118,15 +106,13 @@ public class Fruit : MonoBehaviour
         {
             if (!(transform.position.x > dest))
             {
-                float endX = dest;
                 Vector3 end = transform.position;
-                end.x = endX;
+                end.x = dest;
                 transform.position = end;
                 yield break;
             }
-            float x = transform.position.x - 50f * Time.deltaTime;
             Vector3 position = transform.position;
-            position.x = x;
+            position.x -= 50f * Time.deltaTime;
             transform.position = position;
             yield return null;
         }
@@ -149,7 +135,7 @@ public class Fruit : MonoBehaviour
                 RuntimeServices.SetProperty(parenttree.GetComponent(typeof(Gradka)), "slot1", null);
             }
         }
-        else if ((bool)parenttree)
+        else if (parenttree)
         {
             UnityRuntimeServices.Invoke(parenttree.GetComponent(typeof(Tree)), "StartCoroutine", new object[] { "SetGoo" }, typeof(MonoBehaviour));
             if (!slot)
@@ -194,9 +180,5 @@ public class Fruit : MonoBehaviour
                 });
             }
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -12,7 +12,7 @@ public class Tree : MonoBehaviour
    private int Starpoints;
    private int MaxStarpoints;
 
-   private int x;
+   private int flip;
 
    public Transform slot1;
    public Transform slot2;
@@ -23,7 +23,7 @@ public class Tree : MonoBehaviour
    private float statusbarstep;
    private Vector3 stdscale;
 
-   private Vector3[] posa;
+   private Vector3[] fruitpos;
 
    private int condition;
    private float deltime;
@@ -37,7 +37,7 @@ public class Tree : MonoBehaviour
       frameoffset = 0.25f;
       Starpoints = 5;
       MaxStarpoints = 5;
-      posa = new Vector3[] { new Vector3(-1.4f, -0.5f, 15.3f), new Vector3(-1.4f, -0.5f, -15.3f), new Vector3(-5f, 0.5f, 0f), new Vector3(0f, -0.5f, -15f) };
+      fruitpos = new Vector3[] { new Vector3(-1.4f, -0.5f, 15.3f), new Vector3(-1.4f, -0.5f, -15.3f), new Vector3(-5f, 0.5f, 0f), new Vector3(0f, -0.5f, -15f) };
    }
 
    void Awake ()
@@ -51,9 +51,9 @@ public class Tree : MonoBehaviour
 
       if (TreeID == 0) deltime = 7f; else deltime = 10f;
       
-      x = Random.Range(0, 2);
+      flip = Random.Range(0, 2);
       
-      if (x == 1)
+      if (flip == 1)
       {
          renderer.material.mainTextureScale = new Vector2(-frameoffset, frameoffset);
          moffset = frameoffset;
@@ -110,26 +110,26 @@ public class Tree : MonoBehaviour
 
                if (dir == 0)
                {
-                  FruitClone = (GameObject)Instantiate(level.ResPrefab[14], transform.position +  posa[0], level.ResPrefab[14].transform.rotation);
+                  FruitClone = (GameObject)Instantiate(level.ResPrefab[14], transform.position +  fruitpos[0], level.ResPrefab[14].transform.rotation);
                   ((Fruit)FruitClone.GetComponent(typeof(Fruit))).slot = false;
                   slot1 = FruitClone.transform;
                }
                else
                {
-                  FruitClone = (GameObject)Instantiate(level.ResPrefab[14], transform.position +  posa[1], level.ResPrefab[14].transform.rotation);
+                  FruitClone = (GameObject)Instantiate(level.ResPrefab[14], transform.position +  fruitpos[1], level.ResPrefab[14].transform.rotation);
                   ((Fruit)FruitClone.GetComponent(typeof(Fruit))).slot = true;
                   slot2 = FruitClone.transform;
                }
             }
             else if (!slot1)
             {
-               FruitClone = (GameObject)Instantiate(level.ResPrefab[14], transform.position +  posa[0], level.ResPrefab[14].transform.rotation);
+               FruitClone = (GameObject)Instantiate(level.ResPrefab[14], transform.position +  fruitpos[0], level.ResPrefab[14].transform.rotation);
                ((Fruit)FruitClone.GetComponent(typeof(Fruit))).slot = false;
                slot1 = FruitClone.transform;
             }
             else if (!slot2)
             {
-               FruitClone = (GameObject)Instantiate(level.ResPrefab[14], transform.position +  posa[1], level.ResPrefab[14].transform.rotation);
+               FruitClone = (GameObject)Instantiate(level.ResPrefab[14], transform.position +  fruitpos[1], level.ResPrefab[14].transform.rotation);
                ((Fruit)FruitClone.GetComponent(typeof(Fruit))).slot = true;
                slot2 = FruitClone.transform;
             }
@@ -144,14 +144,13 @@ public class Tree : MonoBehaviour
             shadowPos.x = shadowPos.x - 15;
             res.Shadow.position = shadowPos;
             res.Shadow.localScale = res.Shadow.localScale / 2;
-            Color col = new Color(1, 1, 1, 0.3f);
-            res.Shadow.renderer.material.color = col;
+            res.Shadow.renderer.material.color = new Color(1, 1, 1, 0.3f);
          }
          else
          {
             if (!slot1)
             {
-               FruitClone = (GameObject)Instantiate(level.ResPrefab[15], transform.position +  posa[2], level.ResPrefab[15].transform.rotation);
+               FruitClone = (GameObject)Instantiate(level.ResPrefab[15], transform.position +  fruitpos[2], level.ResPrefab[15].transform.rotation);
                ((Fruit)FruitClone.GetComponent(typeof(Fruit))).slot = false;
                slot1 = FruitClone.transform;
                slot2 = FruitClone.transform;
@@ -174,10 +173,9 @@ public class Tree : MonoBehaviour
          yield return new WaitForSeconds(15);
 
          Starpoints --;
-         float p = StatusBar.localScale.x - statusbarstep;
-         Vector3 q = StatusBar.localScale;
-         q.x = p;
-         StatusBar.localScale = q;
+         Vector3 barscale = StatusBar.localScale;
+         barscale.x -= statusbarstep;
+         StatusBar.localScale = barscale;
 
          if (Starpoints <= 2 && !isDying) StartCoroutine("Death");
          else if (Starpoints <= 0)
@@ -191,8 +189,7 @@ public class Tree : MonoBehaviour
                   Vector3 shadowPos1 = res1.Shadow.position;
                   shadowPos1.x = shadowPos1.x + 24;
                   res1.Shadow.position = shadowPos1;
-                  Color col = new Color(1, 1, 1, 1);
-                  res1.Shadow.renderer.material.color = col;
+                  res1.Shadow.renderer.material.color = new Color(1, 1, 1, 1);
                   Vector3 pos1 = slot1.position;
                   pos1.x = pos1.x - 15;
                   slot1.position = pos1;
@@ -205,8 +202,7 @@ public class Tree : MonoBehaviour
                   Vector3 shadowPos2 = res2.Shadow.position;
                   shadowPos2.x = shadowPos2.x + 20;
                   res2.Shadow.position = shadowPos2;
-                  Color col = new Color(1, 1, 1, 1);
-                  res2.Shadow.renderer.material.color = col;
+                  res2.Shadow.renderer.material.color = new Color(1, 1, 1, 1);
                   Vector3 pos2 = slot2.position;
                   pos2.x = pos2.x - 15;
                   slot2.position = pos2;
@@ -277,11 +273,10 @@ public class Tree : MonoBehaviour
             Instantiate(level.water, transform.position + new Vector3(-25, 1, 0), level.water.rotation);
             level.credits -= level.waterprice;
 
-            Starpoints = 5;
-            float p = statusbarstep * Starpoints;
-            Vector3 q = StatusBar.localScale;
-            q.x = p;
-            StatusBar.localScale = q;
+            Starpoints = MaxStarpoints;
+            Vector3 barscale = StatusBar.localScale;
+            barscale.x = statusbarstep * Starpoints;
+            StatusBar.localScale = barscale;
 
             StopCoroutine("Death");
             if (isDying) StartCoroutine("Arise");

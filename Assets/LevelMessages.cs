@@ -11,14 +11,14 @@ public partial class LevelMessages : MonoBehaviour
 {
 	public virtual IEnumerator MessagesLv10()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		level.tempstr = string.Empty;
-		yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(true));
+		yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(true));
 		level.tempstr = messages10[0];
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -26,7 +26,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -39,7 +39,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -49,7 +49,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -58,13 +58,13 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
 		level.tempstr = messages10[1];
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -72,7 +72,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -85,7 +85,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -95,7 +95,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -104,13 +104,13 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
 		level.tempstr = messages10[2];
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -118,7 +118,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -131,7 +131,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -141,7 +141,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -150,7 +150,7 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
 		level.tempstr = messages10[3];
 		level.gui.StartCoroutine("Talking");
@@ -164,7 +164,7 @@ public partial class LevelMessages : MonoBehaviour
 		eulerAngles.y = HintArrowPos[15].z;
 		HintArrows[0].eulerAngles = eulerAngles;
 		StartCoroutine("ArrowHint", 0);
-		yield return (object)new WaitForSeconds(2f);
+		yield return new WaitForSeconds(2f);
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
 		while (true)
@@ -173,7 +173,7 @@ public partial class LevelMessages : MonoBehaviour
 			{
 				ResetArrow(0);
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if ((level.shop1.slot && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(level.shop1.slot.GetComponent(typeof(ObjectStatus)), "ObjectID"), 37))
@@ -183,13 +183,13 @@ public partial class LevelMessages : MonoBehaviour
 				ResetArrow(0);
 				break;
 			}
-			yield return (object)null;
+			yield return null;
 		}
 		level.tempstr = messages10[4];
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -197,7 +197,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -210,7 +210,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -220,7 +220,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -229,21 +229,21 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
-		yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+		yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 	}
 
 	public virtual IEnumerator MessagesLv15()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		level.tempstr = string.Empty;
-		yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(true));
+		yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(true));
 		level.tempstr = messages15[0];
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -251,7 +251,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -264,7 +264,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -274,7 +274,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -283,21 +283,21 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
-		yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+		yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 	}
 
 	public virtual IEnumerator MessagesLv25()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		level.tempstr = string.Empty;
-		yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(true));
+		yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(true));
 		level.tempstr = messages15[0];
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -305,7 +305,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -318,7 +318,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -328,7 +328,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -337,13 +337,13 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
 		level.tempstr = messages15[1];
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -351,7 +351,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -364,7 +364,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -374,7 +374,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -383,21 +383,21 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
-		yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+		yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 	}
 
 	public virtual IEnumerator MessagesLv47()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		level.tempstr = string.Empty;
-		yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(true));
+		yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(true));
 		level.tempstr = messages15[0];
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -405,7 +405,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -418,7 +418,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -428,7 +428,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -437,13 +437,13 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
 		level.tempstr = messages15[1];
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -451,7 +451,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -464,7 +464,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -474,7 +474,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -483,13 +483,13 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
 		level.tempstr = messages15[2];
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -497,7 +497,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -510,7 +510,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -520,7 +520,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -529,15 +529,15 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
-		yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+		yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 	}
 
 	public virtual IEnumerator ArrowHint(int id)
 	{
 		level.isHelp = true;
-		Vector3 target = Camera.main.ScreenToWorldPoint(new Vector3(SnapArrHintPos[(int)crsnp].x, SnapArrHintPos[(int)crsnp].y, Camera.main.nearClipPlane));
+		Vector3 target = Camera.main.ScreenToWorldPoint(new Vector3(SnapArrHintPos[crsnp].x, SnapArrHintPos[crsnp].y, Camera.main.nearClipPlane));
 		Vector3 position = HintArrows[id].position;
 		position.x = target.x;
 		HintArrows[id].position = position;
@@ -552,7 +552,7 @@ public partial class LevelMessages : MonoBehaviour
 		{
 			for (int i = 0; i < 10; i++)
 			{
-				target = Camera.main.ScreenToWorldPoint(new Vector3(SnapArrHintPos[(int)crsnp].x, SnapArrHintPos[(int)crsnp].y, Camera.main.nearClipPlane));
+				target = Camera.main.ScreenToWorldPoint(new Vector3(SnapArrHintPos[crsnp].x, SnapArrHintPos[crsnp].y, Camera.main.nearClipPlane));
 				position = HintArrows[id].position;
 				position.x = target.x;
 				position.z = target.z;
@@ -567,11 +567,11 @@ public partial class LevelMessages : MonoBehaviour
 				scale.x += 0.005f;
 				scale.y += 0.005f;
 				HintArrows[id].localScale = scale;
-				yield return (object)new WaitForSeconds(0.02f);
+				yield return new WaitForSeconds(0.02f);
 			}
 			for (int j = 0; j < 10; j++)
 			{
-				target = Camera.main.ScreenToWorldPoint(new Vector3(SnapArrHintPos[(int)crsnp].x, SnapArrHintPos[(int)crsnp].y, Camera.main.nearClipPlane));
+				target = Camera.main.ScreenToWorldPoint(new Vector3(SnapArrHintPos[crsnp].x, SnapArrHintPos[crsnp].y, Camera.main.nearClipPlane));
 				position = HintArrows[id].position;
 				position.x = target.x;
 				position.z = target.z;
@@ -586,22 +586,22 @@ public partial class LevelMessages : MonoBehaviour
 				scale.x -= 0.005f;
 				scale.y -= 0.005f;
 				HintArrows[id].localScale = scale;
-				yield return (object)new WaitForSeconds(0.02f);
+				yield return new WaitForSeconds(0.02f);
 			}
-			yield return (object)null;
+			yield return null;
 		}
 	}
 
 	public virtual IEnumerator DemoMessage()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		level.tempstr = string.Empty;
-		yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(true));
+		yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(true));
 		level.tempstr = "Demo version levels are completed.";
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -609,7 +609,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -622,7 +622,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -632,7 +632,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -641,14 +641,14 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
 		level.tempstr = string.Empty;
 		level.tempstr = "This level is made just for familiarization with creatures and other content that is currently done.";
 		level.gui.StartCoroutine("Talking");
 		jmp = false;
 		accum = 0f;
-		yield return (object)new WaitForSeconds(tmdel);
+		yield return new WaitForSeconds(tmdel);
 		level.gui.nextbten = true;
 		level.gui.nxtbtrdy = false;
 		while (true)
@@ -656,7 +656,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (level.gui.clsbtrdy)
 			{
 				level.gui.nextbten = false;
-				yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+				yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 				yield break;
 			}
 			if (level.gui.nxtbtrdy)
@@ -669,7 +669,7 @@ public partial class LevelMessages : MonoBehaviour
 			if (!(accum < 2f))
 				break;
 			accum += Time.deltaTime;
-			yield return (object)null;
+			yield return null;
 		}
 		level.gui.StopCoroutine("Talking");
 		level.gui.istlklips = false;
@@ -679,7 +679,7 @@ public partial class LevelMessages : MonoBehaviour
 				if (level.gui.clsbtrdy)
 				{
 					level.gui.nextbten = false;
-					yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+					yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 					yield break;
 				}
 				if (level.gui.nxtbtrdy)
@@ -688,11 +688,11 @@ public partial class LevelMessages : MonoBehaviour
 					level.gui.nxtbtrdy = false;
 					break;
 				}
-				yield return (object)null;
+				yield return null;
 			}
-		yield return (object)level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
+		yield return level.gui.StartCoroutine_Auto(level.gui.CommunicatorDeploy(false));
 		while (!Input.GetKey(KeyCode.End) || !Input.GetKey(KeyCode.F5))
-			yield return (object)null;
+			yield return null;
 		StartCoroutine("DemoMessage");
 	}
 }

@@ -516,7 +516,7 @@ public class LevelStatus : MonoBehaviour {
 			StartCoroutine(EventStarShow());
 		}
 		
-		if (tformingstep>0) StartCoroutine("TerraDepleat");
+		if (tformingstep>0) StartCoroutine("TerraDeplete");
 		StartCoroutine(BuildBuilding(0));
 		StartCoroutine(BuildBuilding(1));
 		if (account.Acc1.LevelAv[4]>=2) StartCoroutine(BuildBuilding(2));
@@ -533,72 +533,61 @@ public class LevelStatus : MonoBehaviour {
 	}
 		
 	
-	public IEnumerator OpenDoors(bool @is)
+	public IEnumerator OpenDoors(bool open)
 	{
-		float hp;
-		Vector3 id;
+		Vector3 pos;
 
-		if (@is)
+		if (open)
 		{
-			hp = -1.66f;
-			id =  ldoor.localPosition;
-			id.x = hp;
-			ldoor.localPosition = id;
+			pos =  ldoor.localPosition;
+			pos.x = -1.66f;
+			ldoor.localPosition = pos;
 			
-			hp = 1.6f;
-			id =  rdoor.localPosition;
-			id.x = hp;
-			rdoor.localPosition = id;
+			pos =  rdoor.localPosition;
+			pos.x = 1.6f;
+			rdoor.localPosition = pos;
 			
 			while ( ldoor.localPosition.x < 1.00879f )
 			{
-				hp = ldoor.localPosition.x + 3 * Time.deltaTime;
-				id =  ldoor.localPosition;
-				id.x = hp;
-				ldoor.localPosition = id;
+				pos =  ldoor.localPosition;
+				pos.x += 3 * Time.deltaTime;
+				ldoor.localPosition = pos;
 				
-				hp = rdoor.localPosition.x - 3 * Time.deltaTime;
-				id =  rdoor.localPosition;
-				id.x = hp;
-				rdoor.localPosition = id;
+				pos =  rdoor.localPosition;
+				pos.x -= 3 * Time.deltaTime;
+				rdoor.localPosition = pos;
 				yield return null;
 			}
 			
-			hp = 1.00879f;
-			id =  ldoor.localPosition;
-			id.x = hp;
-			ldoor.localPosition = id;
+			pos =  ldoor.localPosition;
+			pos.x = 1.00879f;
+			ldoor.localPosition = pos;
 			
-			hp = -1.13952f;
-			id =  rdoor.localPosition;
-			id.x = hp;
-			rdoor.localPosition = id;
+			pos =  rdoor.localPosition;
+			pos.x = -1.13952f;
+			rdoor.localPosition = pos;
 		} 
 		else
 		{
 			while ( ldoor.localPosition.x > -1.66f )
 			{
-				hp = ldoor.localPosition.x - 6 * Time.deltaTime;
-				id =  ldoor.localPosition;
-				id.x = hp;
-				ldoor.localPosition = id;
+				pos =  ldoor.localPosition;
+				pos.x -= 6 * Time.deltaTime;
+				ldoor.localPosition = pos;
 				
-				hp = rdoor.localPosition.x + 6 * Time.deltaTime;
-				id =  rdoor.localPosition;
-				id.x = hp;
-				rdoor.localPosition = id;
+				pos =  rdoor.localPosition;
+				pos.x += 6 * Time.deltaTime;
+				rdoor.localPosition = pos;
 				yield return null;
 			}
 			
-			hp = -1.66f;
-			id =  ldoor.localPosition;
-			id.x = hp;
-			ldoor.localPosition = id;
+			pos =  ldoor.localPosition;
+			pos.x = -1.66f;
+			ldoor.localPosition = pos;
 			
-			hp = 1.6f;
-			id =  rdoor.localPosition;
-			id.x = hp;
-			rdoor.localPosition = id;
+			pos =  rdoor.localPosition;
+			pos.x = 1.6f;
+			rdoor.localPosition = pos;
 		}
 	}
 	
@@ -614,7 +603,6 @@ public class LevelStatus : MonoBehaviour {
 			overallplants[overallplants.Length-1] = overallplants[index];
 			overallplants[index] = temppl;
 		}
-		temppl = null;
 	}
 	
 	public IEnumerator AppearPlants(byte id)
@@ -682,7 +670,7 @@ public class LevelStatus : MonoBehaviour {
 		if (tforminglv1>=tforminglv1max && !tformingGoal) {
 			ChangeBk cb = (ChangeBk)FindObjectOfType(typeof(ChangeBk));
 			tformingGoal = true;
-			StopCoroutine("TerraDepleat");
+			StopCoroutine("TerraDeplete");
 			gui.StartCoroutine(gui.TformingMessage());
 			cb.StartCoroutine(cb.BlendBk());
 			if ( hintgrndtyp == 0 ) terraplant.StartCoroutine(terraplant.WaterPond());
@@ -799,15 +787,14 @@ public class LevelStatus : MonoBehaviour {
 		account.SaveAccount(account.lastaccount);
 	}
 	
-	public void ShowAward(byte ida){
+	public void ShowAward(byte id){
 		StartCoroutine(EndSalut());
-		AwdWnd.GetComponent<AwdWndMg>().id = ida;
+		AwdWnd.GetComponent<AwdWndMg>().id = id;
 		AwdWnd.position = new Vector3(25,84,0);
 		AwdWnd.localScale = new Vector3(-300,1,-150);
-		int temprot = 90;
-		Vector3 treprot2 = AwdWnd.eulerAngles;
-		treprot2.y = temprot;
-		AwdWnd.eulerAngles = treprot2;
+		Vector3 rot = AwdWnd.eulerAngles;
+		rot.y = 90;
+		AwdWnd.eulerAngles = rot;
 		
 		if (TmpAward) TmpAward.GetComponent<AwdWndMg>().Kill();
 		TmpAward = (Transform)Instantiate(AwdWnd, AwdWnd.position, AwdWnd.rotation);
@@ -838,7 +825,7 @@ public class LevelStatus : MonoBehaviour {
 		} else StorageUP(id, inStore, true);
 	}
 
-	public void StorageUP ( int ID, byte inStore, bool @is)
+	public void StorageUP ( int ID, byte inStore, bool replace)
 	{
 		GameObject go = null;
 		
@@ -882,7 +869,7 @@ public class LevelStatus : MonoBehaviour {
 			go.GetComponent<Resource>().StartCoroutine("Swim");
 		}
 		
-		if ( @is ) StrIns[inStore] = go;
+		if ( replace ) StrIns[inStore] = go;
 		else
 		{
 			StrIns.Add(go);
@@ -896,10 +883,9 @@ public class LevelStatus : MonoBehaviour {
 	
 	public void SortStorage()
 	{
-		float ht = 0;
 		Vector3 underpos;
 		
-		ht = 10 + 13 * (StrArr.length - 1);
+		float ht = 10 + 13 * (StrArr.length - 1);
 		StrArrPos[0] = ht;
 		
 		((GameObject)StrIns[0]).transform.position = new Vector3(-137,55,ht);
@@ -930,17 +916,15 @@ public class LevelStatus : MonoBehaviour {
 	}
 	
 	public void ScaleTxts() {
-		float ht = 0;
 		if (StrArr.length <= 0) return;
 
-		ht = 10 + 13 * (StrArr.length - 1);
+		float ht = 10 + 13 * (StrArr.length - 1);
 		for ( int i = 0; i < StrArr.length; i++ ) StrTxt[i].transform.position = ToGUITxt (new Vector3(-155.5f,55,ht-i*26));
 	}
 	
 	public Vector3 ToGUITxt(Vector3 ps)
 	{
-		Vector3 pos = new Vector3(0,0,0);
-		pos = Camera.main.WorldToScreenPoint(ps);
+		Vector3 pos = Camera.main.WorldToScreenPoint(ps);
 		pos.x = pos.x / Screen.width;
 		pos.y = pos.y / Screen.height;
 		
@@ -1000,38 +984,30 @@ public class LevelStatus : MonoBehaviour {
 		Destroy( flf.gameObject );
 		Destroy( bcf.gameObject );
 		
-		int blid = id;
-		bool boool;
-		switch ( blid )
+		switch ( id )
 		{
 			case 0:
 				convair = (Convair)FindObjectOfType(typeof(Convair));
 				isBld[id] = true;
-				boool = true;
-				tr1.GetComponent<Convair>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Convair>().dsmoke.particleEmitter.emit = true;
 				yield return new WaitForSeconds(1);
-				boool = false;
-				tr1.GetComponent<Convair>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Convair>().dsmoke.particleEmitter.emit = false;
 			break;
 			
 			case 1:
 				bank = (Bank)FindObjectOfType(typeof(Bank));
 				isBld[id] = true;
 				tr1.GetComponent<Bank>().Deploy();
-				boool = true;
-				tr1.GetComponent<Bank>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Bank>().dsmoke.particleEmitter.emit = true;
 				yield return new WaitForSeconds(1);
-				boool = false;
-				tr1.GetComponent<Bank>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Bank>().dsmoke.particleEmitter.emit = false;
 			break;
 			
 			case 2:
 				isBld[id] = true;
-				boool = true;
-				tr1.GetComponent<Chair>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Chair>().dsmoke.particleEmitter.emit = true;
 				yield return new WaitForSeconds(1);
-				boool = false;
-				tr1.GetComponent<Chair>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Chair>().dsmoke.particleEmitter.emit = false;
 				pos = tr1.position;
 				pos.y -= 5;
 				tr1.position = pos;
@@ -1040,11 +1016,9 @@ public class LevelStatus : MonoBehaviour {
 			case 3:
 				catapult = (BuildingCatapult)FindObjectOfType(typeof(BuildingCatapult));
 				isBld[id] = true;
-				boool = true;
-				tr1.GetComponent<BuildingCatapult>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<BuildingCatapult>().dsmoke.particleEmitter.emit = true;
 				yield return new WaitForSeconds(1);
-				boool = false;
-				tr1.GetComponent<BuildingCatapult>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<BuildingCatapult>().dsmoke.particleEmitter.emit = false;
 				pos = tr1.position;
 				pos.y -= 5;
 				tr1.position = pos;
@@ -1058,11 +1032,9 @@ public class LevelStatus : MonoBehaviour {
 				pos.y = 43.65f;
 				tr1.position = pos;
 				tr1.GetComponent<Mixer>().Deploy();
-				boool = true;
-				tr1.GetComponent<Mixer>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Mixer>().dsmoke.particleEmitter.emit = true;
 				yield return new WaitForSeconds(1);
-				boool = false;
-				tr1.GetComponent<Mixer>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Mixer>().dsmoke.particleEmitter.emit = false;
 				pos = tr1.position;
 				pos.y -= 5;
 				tr1.position = pos;
@@ -1071,11 +1043,9 @@ public class LevelStatus : MonoBehaviour {
 			case 5:
 				cook = (Cook)FindObjectOfType(typeof(Cook));
 				isBld[id] = true;
-				boool = true;
-				tr1.GetComponent<Cook>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Cook>().dsmoke.particleEmitter.emit = true;
 				yield return new WaitForSeconds(1);
-				boool = false;
-				tr1.GetComponent<Cook>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Cook>().dsmoke.particleEmitter.emit = false;
 				pos = tr1.position;
 				pos.y -= 5;
 				tr1.position = pos;
@@ -1084,32 +1054,26 @@ public class LevelStatus : MonoBehaviour {
 			case 6:
 				shop1 = (Shop1)FindObjectOfType(typeof(Shop1));
 				isBld[id] = true;
-				boool = true;
-				tr1.GetComponent<Shop1>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Shop1>().dsmoke.particleEmitter.emit = true;
 				yield return new WaitForSeconds(1);
-				boool = false;
-				tr1.GetComponent<Shop1>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Shop1>().dsmoke.particleEmitter.emit = false;
 				StartCoroutine(EventMerchant1Arrive());
 			break;
 			
 			case 7:
 				scene = (Scene)FindObjectOfType(typeof(Scene));
 				isBld[id] = true;
-				boool = true;
-				tr1.GetComponent<Scene>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Scene>().dsmoke.particleEmitter.emit = true;
 				yield return new WaitForSeconds(1);
-				boool = false;
-				tr1.GetComponent<Scene>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<Scene>().dsmoke.particleEmitter.emit = false;
 			break;
 			
 			case 8:
 				evo = (EVO)FindObjectOfType(typeof(EVO));
 				isBld[id] = true;
-				boool = true;
-				tr1.GetComponent<EVO>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<EVO>().dsmoke.particleEmitter.emit = true;
 				yield return new WaitForSeconds(1);
-				boool = false;
-				tr1.GetComponent<EVO>().dsmoke.particleEmitter.emit = boool;
+				tr1.GetComponent<EVO>().dsmoke.particleEmitter.emit = false;
 				yield return new WaitForSeconds(0.3f);
 				pos = tr1.position;
 				pos.y -= 5;
@@ -1136,7 +1100,7 @@ public class LevelStatus : MonoBehaviour {
 		Salutes[id].emit = false;
 	}
 	
-	public IEnumerator TerraDepleat()
+	public IEnumerator TerraDeplete()
 	{
 		float normalDepTime = 0.5f;
 		
@@ -1414,11 +1378,9 @@ public class LevelStatus : MonoBehaviour {
 		Vector3 pos;
 		Vector3 scl;
 		
-		zn = 0;
-		
 		zn = ObjectMouseOver(go);
 		
-		StopCoroutine("HintPoupup");
+		StopCoroutine("HintPopup");
 		if (zn>=4) DownHint(zn);
 		
 		BuildingDeHighLight();
@@ -1731,7 +1693,7 @@ public class LevelStatus : MonoBehaviour {
 		}
 	}
 	
-	public IEnumerator HintPoupup(){
+	public IEnumerator HintPopup(){
 		yield return new WaitForSeconds (5);
 		DownHint(0);
 		yield return null;
@@ -1742,73 +1704,37 @@ public class LevelStatus : MonoBehaviour {
 		else {
 		isHintArr[id] = true;
 		HintArrows[id].renderer.enabled = true;
-		float st = 0.5f;
 		Color cl = HintArrows[id].renderer.material.color;
-		cl.a = st;
+		cl.a = 0.5f;
 		HintArrows[id].renderer.material.color = cl;
-		float al;
-		float r;
-		float g;
-		float b;
-		float scl;
-		Vector3 temp;
-		float scl1;
-		Vector3 temp1;
+		Vector3 scl;
 		for ( int j = 0; j < 2; j++ ) {
 		for ( int i = 0; i < 10; i++ )
 		{	
-			al = HintArrows[id].renderer.material.color.a + 0.05f;
 			cl = HintArrows[id].renderer.material.color;
-			cl.a = al;
+			cl.a += 0.05f;
+			cl.r += 0.02f;
+			cl.g += 0.02f;
+			cl.b += 0.02f;
 			HintArrows[id].renderer.material.color = cl;
-			r = HintArrows[id].renderer.material.color.r + 0.02f;
-			cl = HintArrows[id].renderer.material.color;
-			cl.r = r;
-			HintArrows[id].renderer.material.color = cl;
-			g = HintArrows[id].renderer.material.color.g + 0.02f;
-			cl = HintArrows[id].renderer.material.color;
-			cl.g = g;
-			HintArrows[id].renderer.material.color = cl;
-			b = HintArrows[id].renderer.material.color.b + 0.02f;
-			cl = HintArrows[id].renderer.material.color;
-			cl.b = b;
-			HintArrows[id].renderer.material.color = cl;
-			scl = HintArrows[id].localScale.x + 0.005f;
-			temp = HintArrows[id].localScale;
-			temp.x = scl;
-			HintArrows[id].localScale = temp;
-			scl1 = HintArrows[id].localScale.y + 0.005f;
-			temp1 = HintArrows[id].localScale;
-			temp1.y = scl1;
-			HintArrows[id].localScale = temp1;
+			scl = HintArrows[id].localScale;
+			scl.x += 0.005f;
+			scl.y += 0.005f;
+			HintArrows[id].localScale = scl;
 			yield return new WaitForSeconds(0.02f);
 		}
 		for ( int i = 0; i < 10; i++ )
 		{	
-			al = HintArrows[id].renderer.material.color.a - 0.05f;
 			cl = HintArrows[id].renderer.material.color;
-			cl.a = al;
+			cl.a -= 0.05f;
+			cl.r -= 0.02f;
+			cl.g -= 0.02f;
+			cl.b -= 0.02f;
 			HintArrows[id].renderer.material.color = cl;
-			r = HintArrows[id].renderer.material.color.r - 0.02f;
-			cl = HintArrows[id].renderer.material.color;
-			cl.r = r;
-			HintArrows[id].renderer.material.color = cl;
-			g = HintArrows[id].renderer.material.color.g - 0.02f;
-			cl = HintArrows[id].renderer.material.color;
-			cl.g = g;
-			HintArrows[id].renderer.material.color = cl;
-			b = HintArrows[id].renderer.material.color.b - 0.02f;
-			cl = HintArrows[id].renderer.material.color;
-			cl.b = b;
-			HintArrows[id].renderer.material.color = cl;
-			scl = HintArrows[id].localScale.x - 0.005f;
-			temp = HintArrows[id].localScale;
-			temp.x = scl;
-			HintArrows[id].localScale = temp;
-			scl1 = HintArrows[id].localScale.y - 0.005f;
-			temp1 = HintArrows[id].localScale;
-			temp1.y = scl1;
-			HintArrows[id].localScale = temp1;
+			scl = HintArrows[id].localScale;
+			scl.x -= 0.005f;
+			scl.y -= 0.005f;
+			HintArrows[id].localScale = scl;
 			yield return new WaitForSeconds(0.02f);
 		}
 		yield return null;
@@ -1822,12 +1748,11 @@ public class LevelStatus : MonoBehaviour {
 		Vector3 destination;
 		float startscale;
 		Vector3 scalestep;
-		bool pck;
 		Transform str = null;
 		ObjectStatus os = null;
 		Vector3 pos;
 		
-		pck = go.GetComponent<ObjectStatus>().isPicked = false;
+		go.GetComponent<ObjectStatus>().isPicked = false;
 		os = go.GetComponent<ObjectStatus>();
 		str = go.transform.Find("ShadowC");
 		startscale = go.transform.localScale.x;

@@ -65,7 +65,7 @@ public class ObjectStatus : MonoBehaviour {
 			isDrag = false;
 			level.UpdateBank(inStore);
 		}
-		level.StartCoroutine("HintPoupup");
+		level.StartCoroutine("HintPopup");
 	}
 
 	public virtual void OnMouseDrag() {

@@ -61,7 +61,7 @@ public class SharedWindows : MonoBehaviour {
 		as1.volume=account.sndvol;
 		}
 	audio.volume = account.sndvol;
-	Tmpmsk = (GameObject) GameObject.FindWithTag("Res");
+	Tmpmsk = GameObject.FindWithTag("Res");
 	if(Tmpmsk) Tmpmsk.audio.volume=account.mskvol;
 	}
 	

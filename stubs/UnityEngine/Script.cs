@@ -1,4 +1,4 @@
-// Stand-in for the UnityScript and Boo runtimes (UnityScript.Lang, Boo.Lang.Runtime) that decompiled scripts call.
+// Stand-in for the UnityScript and Boo runtimes (UnityScript.Lang, Boo.Lang.Runtime) that the game's scripts call.
 using System;
 using System.Collections;
 using System.Reflection;
